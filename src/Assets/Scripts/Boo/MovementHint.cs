@@ -1,0 +1,84 @@
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+[AddComponentMenu("Gameplay/Hint Popups/Movement Hint")]
+public class MovementHint : MonoBehaviour
+{
+    public GUISkin skin;
+
+    public Rect rect;
+
+    private bool isDone = false;
+
+    private float fade = 0;
+
+    public void Start()
+    {
+        var hint = this;
+        if (Game.instance.state.day != 1 || Evvivan.instance.profile.GetInt("_games_played_sameversion", 0) > 2) { Destroy(gameObject); }
+        else { StartCoroutine_Auto(hint.FadeIn()); }
+        return;
+    }
+
+    public void OnGUI()
+    {
+        GUI.skin = skin;
+        var alpha = fade;
+        var color = GUI.color;
+        var newAlpha = alpha;
+        color.a = newAlpha;
+        var newColor = color;
+        GUI.color = newColor;
+        GUILayout.BeginArea(rect, "Moving Around", "window");
+        GUILayout.Label("Use the arrow keys to move.");
+        GUILayout.EndArea();
+        return;
+    }
+
+    public void Update()
+    {
+        var hint = this;
+        if (!isDone)
+        {
+            if (Input.GetKeyDown("up") || Input.GetKeyDown("down") || Input.GetKeyDown("left") || Input.GetKeyDown("right"))
+            {
+                StartCoroutine_Auto(hint.FadeOut());
+            }
+        }
+        return;
+    }
+
+    public IEnumerator FadeIn()
+    {
+        while (fade < 1.0f)
+        {
+            if (isDone)
+            {
+                yield break;
+            }
+            fade += Time.deltaTime / 0.5f;
+            yield return null;
+        }
+        fade = 1.0f;
+    }
+
+    public IEnumerator FadeOut()
+    {
+        isDone = true;
+        while (fade > 0f)
+        {
+            fade -= Time.deltaTime;
+            yield return null;
+        }
+        fade = 0f;
+        Destroy(gameObject);
+    }
+
+    public void Main()
+    {
+        return;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[AddComponentMenu("Minotaur Moves/Right Hook")]
+public class MoveRightHook : BaseMove {
+	
+	public override void OnTriggered () {
+
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum EnumRecordType{
+	Int,
+	Float,
+	Time,
+	Distance
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum LoginStates{
+	Loading,
+	Login,
+	NewAccount,
+	RecoverPassword,
+	NagGuest,
+}

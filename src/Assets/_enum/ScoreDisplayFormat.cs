@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ScoreDisplayFormat{
+	Default,
+	Commas,
+	Money,
+	Time,
+	Percent
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum SoundMaterial{
+	Wood,
+	Glass,
+  China,
+	Stone,
+	None
+}

@@ -1,0 +1,74 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+[AddComponentMenu("Library/3D/Orbiter")]
+public class Orbiter : MonoBehaviour
+{
+	public Transform target;
+
+	public EnumOrbiterUpdate update;
+
+	public float speed;
+
+	public Vector3 axis;
+
+	public bool preserveOrientation;
+
+	private Transform transformC;
+
+	public Orbiter()
+	{
+		speed = 10f;
+		axis = Vector3.up;
+		preserveOrientation = false;
+	}
+
+	public virtual void Start()
+	{
+		transformC = transform;
+	}
+
+	public virtual void Update()
+	{
+		Orbiter orbiter = this;
+		if (update == EnumOrbiterUpdate.Update)
+		{
+			orbiter.DoOrbit();
+		}
+	}
+
+	public virtual void LateUpdate()
+	{
+		Orbiter orbiter = this;
+		if (update == EnumOrbiterUpdate.LateUpdate)
+		{
+			orbiter.DoOrbit();
+		}
+	}
+
+	public virtual void FixedUpdate()
+	{
+		Orbiter orbiter = this;
+		if (update == EnumOrbiterUpdate.FixedUpdate)
+		{
+			orbiter.DoOrbit();
+		}
+	}
+
+	private void DoOrbit()
+	{
+		if (!target)
+		{
+			return;
+		}
+		Quaternion quaternion = transformC.rotation;
+		target.RotateAround(transformC.position, axis, speed * Time.deltaTime);
+		if (preserveOrientation)
+		{
+			transformC.rotation = quaternion;
+		}
+	}
+}
