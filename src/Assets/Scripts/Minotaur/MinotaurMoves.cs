@@ -1,0 +1,5 @@
+using UnityEngine;
+
+[AddComponentMenu("Minotaur/Minotaur Moves")]
+public class MinotaurMoves : MonoBehaviour {
+}

@@ -1,0 +1,240 @@
+// Stand-in for Unity's physics (UnityEngine): Rigidbody keeps velocity (forces change it) and moves its transform each
+// fixed step, with drag but no gravity and no collisions; colliders, materials, Collision/ContactPoint hold values.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public float mass = 1f;
+		public float drag;
+		public float angularDrag = 0.05f;
+		public bool isKinematic;
+		public bool useGravity = true;
+		public bool freezeRotation;
+		public bool detectCollisions = true;
+		public Vector3 centerOfMass;
+		public float maxAngularVelocity = 7f;
+		Vector3 force, torque;          // Force/Acceleration parts, applied at the next fixed step (as velocity change per second)
+		bool sleeping;
+
+		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
+
+		float InvMass { get { return mass > 0f ? 1f / mass : 0f; } }
+
+		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic) return;
+			sleeping = false;
+			switch (mode)
+			{
+				case ForceMode.Force: this.force += force * InvMass; break;
+				case ForceMode.Acceleration: this.force += force; break;
+				case ForceMode.Impulse: velocity += force * InvMass; break;
+				case ForceMode.VelocityChange: velocity += force; break;
+			}
+		}
+
+		public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force, ForceMode.Force); }
+		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
+
+		// Torque turns as if the inertia were the mass (no inertia tensor here).
+		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
+		public void AddTorque(Vector3 torque, ForceMode mode)
+		{
+			if (isKinematic) return;
+			sleeping = false;
+			switch (mode)
+			{
+				case ForceMode.Force: this.torque += torque * InvMass; break;
+				case ForceMode.Acceleration: this.torque += torque; break;
+				case ForceMode.Impulse: angularVelocity += torque * InvMass; break;
+				case ForceMode.VelocityChange: angularVelocity += torque; break;
+			}
+		}
+		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque, ForceMode.Force); }
+		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.rotation * torque, mode); }
+
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
+		{
+			AddForce(force, mode);
+			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
+		}
+
+		public void MovePosition(Vector3 position) { transform.position = position; }
+		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
+
+		public void Sleep() { sleeping = true; velocity = angularVelocity = force = torque = Vector3.zero; }
+		public void WakeUp() { sleeping = false; }
+
+		// One physics step: pending forces, drag, then the transform moves by velocity and turns by angularVelocity.
+		protected internal override void EngineFixedStep(float dt)
+		{
+			Vector3 f = force, t = torque;
+			force = torque = Vector3.zero;
+			if (isKinematic || sleeping) return;
+			velocity += f * dt;
+			angularVelocity += t * dt;
+			velocity *= Mathf.Clamp01(1f - drag * dt);
+			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+			if (freezeRotation) angularVelocity = Vector3.zero;
+			if (velocity != Vector3.zero) transform.position += velocity * dt;
+			float w = angularVelocity.magnitude;
+			if (w > 0f) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * transform.rotation;
+		}
+	}
+
+	public class PhysicMaterial : Object
+	{
+		public float dynamicFriction = 0.6f;
+		public float staticFriction = 0.6f;
+		public float bounciness;
+		public PhysicMaterial() { name = ""; }
+		public PhysicMaterial(string name) { this.name = name; }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial sharedMaterial;
+		public PhysicMaterial material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+
+		// The Rigidbody on this GameObject or the nearest parent.
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody r = t.GetComponent(typeof(Rigidbody)) as Rigidbody;
+					if (r != null) return r;
+				}
+				return null;
+			}
+		}
+
+		protected virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.one; }
+
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3 c, s;
+				LocalBox(out c, out s);
+				return Renderer.WorldBounds(transform, c, s);
+			}
+		}
+
+		public Vector3 ClosestPointOnBounds(Vector3 position)
+		{
+			Bounds b = bounds;
+			Vector3 min = b.min, max = b.max;
+			return new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		protected override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = size; }
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		protected override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = Vector3.one * (radius * 2f); }
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		public float height = 2f;
+		public int direction = 1;       // 0 x, 1 y, 2 z
+		protected override void LocalBox(out Vector3 c, out Vector3 s)
+		{
+			c = center;
+			float d = radius * 2f, l = Mathf.Max(height, d);
+			s = new Vector3(direction == 0 ? l : d, direction == 1 ? l : d, direction == 2 ? l : d);
+		}
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh;
+		public bool convex;
+		protected override void LocalBox(out Vector3 c, out Vector3 s)
+		{
+			if (sharedMesh == null) { c = Vector3.zero; s = Vector3.zero; return; }
+			c = sharedMesh.bounds.center; s = sharedMesh.bounds.size;
+		}
+	}
+
+	public struct ContactPoint
+	{
+		internal Vector3 m_Point, m_Normal;
+		internal Collider m_This, m_Other;
+		public Vector3 point { get { return m_Point; } }
+		public Vector3 normal { get { return m_Normal; } }
+		public Collider thisCollider { get { return m_This; } }
+		public Collider otherCollider { get { return m_Other; } }
+	}
+
+	// What one side of a contact is told: everything here describes the OTHER side.
+	public class Collision
+	{
+		internal Vector3 m_RelativeVelocity;
+		internal Rigidbody m_Rigidbody;
+		internal Collider m_Collider;
+		internal GameObject m_GameObject;
+		internal ContactPoint[] m_Contacts = new ContactPoint[0];
+
+		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
+		public Rigidbody rigidbody { get { return m_Rigidbody; } }
+		public Collider collider { get { return m_Collider; } }
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject != null ? m_GameObject.transform : null; } }
+		public ContactPoint[] contacts { get { return m_Contacts; } }
+	}
+
+	public sealed class Physics
+	{
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		static readonly List<KeyValuePair<Collider, Collider>> ignored = new List<KeyValuePair<Collider, Collider>>();
+
+		// No scene geometry is simulated: rays hit nothing.
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		{
+			ignored.RemoveAll(p => (p.Key == collider1 && p.Value == collider2) || (p.Key == collider2 && p.Value == collider1));
+			if (ignore) ignored.Add(new KeyValuePair<Collider, Collider>(collider1, collider2));
+		}
+
+		internal static bool IsIgnored(Collider a, Collider b)
+		{
+			foreach (KeyValuePair<Collider, Collider> p in ignored)
+				if ((p.Key == a && p.Value == b) || (p.Key == b && p.Value == a)) return true;
+			return false;
+		}
+
+		internal static void ResetAll()
+		{
+			gravity = new Vector3(0f, -9.81f, 0f);
+			ignored.Clear();
+		}
+	}
+}
