@@ -52,6 +52,9 @@ public class LibraryTests
 		Host.Run(2.5f);
 		Assert.Equal(0, Sounds("Store Song"));
 		World.Until(() => Sounds("Store Song") == 1, 1);   // after its 3 s delay
+		World.Click("OK");
+		World.Click("Insurance-1");
+		Assert.Equal(1, Sounds("Choir Ahh 1") + Sounds("Choir Ahh 2"));
 
 		World.ToShopDay();
 		// footsteps: soft steps are silent, hard ones play within the event's limit (2 at once)
@@ -128,7 +131,6 @@ public class LibraryTests
 		lagged.mimicTransform = target;
 		SimpleMovement walker = Add<SimpleMovement>(Obj("Walker", Vector3.zero));
 		walker.speed = 2;
-		CameraFacingBillboard board = Add<CameraFacingBillboard>(Obj("Board", new Vector3(0, 1, 0)));
 		Host.Frame();
 		Host.Hold("right");
 		Host.Run(1);
@@ -147,7 +149,10 @@ public class LibraryTests
 		Host.Frame();
 		Near(target.position, lagged.transform.position);
 		Assert.InRange(walker.transform.position.x, 1.8f, 2.2f);
-		Near(cam.transform.forward, board.transform.forward);
+		// a customer's balloon faces the camera
+		World.Until(() => Object.FindObjectOfType(typeof(CustomerBalloon)) != null, 60);
+		Host.Frame();
+		Near(cam.transform.forward, ((Component)Object.FindObjectOfType(typeof(CustomerBalloon))).transform.forward);
 		// the stomp's distortion wave grows, fades its bump and ends after its life
 		GameObject wave = (GameObject)Object.Instantiate(((ListMoves)Object.FindObjectOfType(typeof(ListMoves))).prefabSeismicStomp.stompParticles);
 		Host.Run(0.5f);
@@ -238,6 +243,8 @@ public class LibraryTests
 		World.ToShopDay();
 		Add<DebugScreenSize>(Host.FindObject("Debug"));
 		Add<DebugComboDisplay>(Host.FindObject("Debug"));
+		Host.Run(1);   // the shelves are stocked
+		Assert.True(ItemManager.instance.CountPurchasable() > 0);
 		int moves = Minotaur.instance.GetComponents(typeof(BaseMove)).Length;
 		foreach (string key in new[] { "m", "y", "o" })
 		{
