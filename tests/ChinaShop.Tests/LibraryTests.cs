@@ -1,5 +1,4 @@
 // Jobs 22-26: sound and music, camera helpers, image effects, mesh combining and debug tools, on the levels the start builds.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -254,7 +253,7 @@ public class LibraryTests
 		Host.Run(1);
 		Assert.Equal(moves, Minotaur.instance.GetComponents(typeof(BaseMove)).Length);
 		Assert.Equal(0, RecordKeeper.instance.Get("Items Broken").GetValue());
-		Assert.False(World.Shows("Alive:") || World.Shows("Item Manager"));
+		Assert.False(World.Shows("Alive:") || World.Shows("Item Manager") || World.Shows("Strength:"));
 		Assert.Null(Object.FindObjectOfType(typeof(GUIDaySummary)));
 		Assert.True(World.Shows("1000 x 750") && World.Shows("Sale"));   // these two always show
 
@@ -269,6 +268,9 @@ public class LibraryTests
 		Assert.InRange(alive, 0.85f, 0.95f);
 		Host.Run(1);
 		Assert.Equal(alive, Minotaur.instance.alive);
+		Host.Type("Strength", "3");   // the stats panel sets a stat level
+		Host.Frame();
+		Assert.Equal(3, Game.instance.state.upgrades.strength);
 		Host.Press("m");
 		Host.Frame();
 		Assert.Equal(10, Minotaur.instance.GetComponents(typeof(BaseMove)).Length);
