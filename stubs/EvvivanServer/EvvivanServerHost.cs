@@ -32,11 +32,11 @@ public static class EvvivanServerHost
 					throw;
 			}
 		}
-		Serve(listener, new Portal());
+		Task.Run(() => Serve(listener, new Portal()));
 		return listener;
 	}
 
-	static async void Serve(HttpListener listener, Portal portal)
+	static async Task Serve(HttpListener listener, Portal portal)
 	{
 		while (listener.IsListening)
 		{
