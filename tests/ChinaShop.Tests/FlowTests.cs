@@ -1,0 +1,151 @@
+// Menus and flow (jobs 8-13): title, animatic, upgrade store, day and week summaries, game summary,
+// driven through the levels the start builds, with the portal stand-in answering.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class FlowTests
+{
+	static GameState State { get { return Game.instance.state; } }
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+			Host.Frame();
+	}
+
+	// Lets the shop day's timer run out; the day summary comes up.
+	static void PlayOutDay()
+	{
+		World.Until(() => Application.loadedLevel == (int)Levels.GamePlay && Minotaur.instance);
+		World.Until(() => Host.Find<GUIDaySummary>() != null && World.Shows("Week to Date"), 400);
+	}
+
+	[Fact]
+	public void Job08_Title()
+	{
+		World.ToTitleAsGuest();
+		Assert.True(World.Shows("Welcome, " + Evvivan.instance.profile.name + "!"));
+		Assert.True(World.Shows("\"v1.0\""));
+		SceneTitle title = Host.Find<SceneTitle>();
+		foreach (string screen in new[] { "Rules", "Credits" })
+		{
+			World.Click(screen + " (Title)");
+			Host.Frame();
+			Assert.Equal(screen + " Background", title.background.texture.name);
+			Assert.False(World.Shows("Welcome"));
+			World.Click("Back (Title)");
+			Host.Frame();
+			Assert.True(World.Shows("Welcome"));
+			Assert.Equal("Title Background", title.background.texture.name);
+		}
+
+		// a game left over: later day, money, records
+		State.day = 3;
+		ScoreKeeper.instance.ScoreEvent("sell", "Vase", 1500);
+		RecordKeeper.instance.AddTo("Items Broken", 4);
+		int played = Evvivan.instance.profile.GetInt("_games_played", 0);
+		World.Click("Play (Title)");
+		World.Until(() => Application.loadedLevel == (int)Levels.Animatic);
+		Assert.Equal(1, State.day);
+		Assert.Equal(25000, State.total);
+		Assert.Equal(0, ScoreKeeper.instance.scoresGame.total);
+		Assert.Equal(0, RecordKeeper.instance.GetValue("Items Broken", EnumRecordScope.Game));
+		World.Until(() => Evvivan.instance.gameLogID > 0, 2);
+		Assert.True(World.Logged("EvvivanTrackPageview(/log/play/minotaur-china-shop"));
+		Assert.Equal(played + 1, Evvivan.instance.profile.GetInt("_games_played", 0));
+	}
+
+	[Fact]
+	public void Job09_Animatic()
+	{
+		World.ToTitleAsGuest();
+		World.Click("Play (Title)");
+		World.Until(() => Application.loadedLevel == (int)Levels.Animatic && World.Shows("For years the minotaur"));
+		Assert.True(World.Shows("Continue (Summary)"));
+		Host.Run(0.5f);
+		GameObject slide = Host.FindObject("Slide(Clone)");
+		Assert.NotNull(slide);
+		float alpha = slide.renderer.material.color.a, x = slide.transform.position.x;
+		Assert.InRange(alpha, 0.2f, 0.8f);   // fading in over a second
+		Assert.InRange(x, -0.5f, 0f);       // moving from -0.5 to 0.5 over five
+		Host.Run(1);
+		Assert.Equal(1f, slide.renderer.material.color.a);
+		Assert.True(slide.transform.position.x > x);
+		Assert.Equal("Slide Labyrinth", slide.renderer.material.mainTexture.name);
+		World.Until(() => World.Shows("So he answered an ad"), 5);
+
+		Host.MouseButton(0, true);
+		Host.Frame();
+		Host.MouseButton(0, false);
+		World.Until(() => Application.loadedLevel == (int)Levels.GameUpgrade, 1);
+		Assert.Null(Host.FindObject("Slide(Clone)"));
+	}
+
+	[Fact]
+	public void Job10_UpgradeStore()
+	{
+		World.ToStore();
+		World.Until(() => World.Shows("BUYING MOVES") && World.Shows("$25,000"));
+		Assert.True(World.Shows("Label \"5\""));          // days left
+		Assert.Equal("Day Number 1", Host.Controls.Find(c => c.Image.StartsWith("Day Number")).Image);
+		Assert.False(Host.Click("Play (Upgrades)"));      // locked under the hint
+		Host.Click("d");                                  // drawn, but the hint holds the purchase
+		Assert.DoesNotContain("MoveKick", State.upgrades.moves.ToArray());
+
+		World.Click("OK");
+		Host.Frame();
+		Assert.False(World.Shows("BUYING MOVES"));
+		Host.Hover("d");
+		Host.Frame();
+		Assert.True(World.Shows("\"Kick\"") && World.Shows("Kick whatever is in front of you.") && World.Shows("$2,500") && World.Shows("[Click to Buy]"));
+		World.Click("d");
+		Host.Frame();
+		Assert.Contains("MoveKick", State.upgrades.moves.ToArray());
+		Assert.Equal(22500, State.total);
+		Assert.True(World.Shows("$22,500") && World.Shows("[You Own It!]"));
+		World.Click("d");
+		Assert.Equal(22500, State.total);                  // owned: not bought twice
+
+		World.Click("Play (Upgrades)");
+		World.Until(() => Application.loadedLevel == (int)Levels.GamePlay && Minotaur.instance);
+		Assert.NotNull(Minotaur.instance.GetComponent(typeof(MoveKick)));
+	}
+
+	[Fact]
+	public void Job10_UpgradeCosts_SkippedLevels_TooPoor_Achievements()
+	{
+		World.ToStore();
+		World.Click("OK");
+		// Strength 0 -> 3: 2000 + 75% of 4000 and 7000
+		Host.Hover("Strength-3");
+		Host.Frame();
+		Assert.True(World.Shows("Strength Level 3") && World.Shows("$10,250") && World.Shows("Cooldowns 18% shorter"));
+		World.Click("Strength-3");
+		Assert.Equal(3, State.upgrades.strength);
+		Assert.Equal(14750, State.total);
+		// too poor for Strength 5 (11000 + 75% of 16000)
+		Host.Hover("Strength-5");
+		Host.Frame();
+		Assert.True(World.Shows("$23,000") && World.Shows("[Too Poor]"));
+		Assert.False(Host.Click("Strength-5") && State.upgrades.strength != 3);
+		Assert.Equal(3, State.upgrades.strength);
+		Assert.Equal(14750, State.total);
+
+		// a rich week: every stat to 5 and nine moves earn achievements 70 and 71
+		ScoreKeeper.instance.ScoreEvent("initialstate", "loan", 300000);
+		State.total = ScoreKeeper.instance.scoresGame.total;
+		foreach (string stat in new[] { "Insurance", "China", "Strength", "Speed", "Advertising" })
+			World.Click(stat + "-5");
+		Assert.Equal(5, State.upgrades.advertising);
+		foreach (string key in new[] { "d", "f", "q", "w", "e", "r" })
+			World.Click(key);
+		Assert.Equal(8, State.upgrades.moves.Count);
+		Assert.False(EvvivanAchievements.instance.status.Contains(71));
+		World.Click("z");
+		World.Until(() => World.Logged("sound: Choir"), 1);
+		Host.Run(0.5f);
+		Assert.Equal(1, EvvivanAchievements.instance.status[70]);
+		Assert.Equal(1, EvvivanAchievements.instance.status[71]);
+	}
+}
