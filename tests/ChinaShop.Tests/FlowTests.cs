@@ -148,4 +148,46 @@ public class FlowTests
 		Assert.Equal(1, EvvivanAchievements.instance.status[70]);
 		Assert.Equal(1, EvvivanAchievements.instance.status[71]);
 	}
+
+	// Asks the portal stand-in for the player's profile: the game data it stored.
+	static string StoredProfile()
+	{
+		using (var http = new System.Net.Http.HttpClient())
+		{
+			var form = new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { { "hash", Evvivan.instance.profile.hash } });
+			return System.Threading.Tasks.Task.Run(() => http.PostAsync("http://127.0.0.1:" + World.Port + "/__game/player_get_profile.php", form).Result.Content.ReadAsStringAsync()).Result;
+		}
+	}
+
+	[Fact]
+	public void Job11_DaySummary_FiveDaysThenWeek()
+	{
+		World.ToShopDay();
+		PlayOutDay();
+		Assert.True(World.Shows("Income") && World.Shows("Expenses") && World.Shows("Profit") && World.Shows("Day Notes:"));
+		// nothing sold or broken: Steady Hands 3000, Closed for Business -1000; week to date adds the loan
+		Assert.True(World.Shows("\"$2,000\" [style summary_profitcost]") && World.Shows("\"$27,000\" [style summary_totalcost]"));
+		Assert.True(World.Shows("Closed for Business") && World.Shows("Steady Hands"));
+		Assert.True(World.Shows("Your first day is done. ") && World.Shows("The stock is mostly in one piece. "));
+		int score = State.score;
+		World.Click("summary_continue");
+		World.Until(() => Application.loadedLevel == (int)Levels.GameUpgrade);
+		Assert.Equal(2, State.day);
+		Assert.Contains("_games_played_sameversion", StoredProfile());
+		Assert.Equal(score, State.yesterday);
+		Assert.DoesNotContain("BUYING MOVES", Host.ScreenText());   // no hint after day 1
+		for (int day = 2; day <= 5; day++)
+		{
+			World.Click("Play (Upgrades)");
+			PlayOutDay();
+			World.Click("summary_continue");
+			if (day < 5)
+				World.Until(() => Application.loadedLevel == (int)Levels.GameUpgrade && State.day == day + 1);
+		}
+		World.Until(() => World.Shows("button_playagain"));
+		Assert.Equal((int)Levels.GamePlay, Application.loadedLevel);
+		Assert.Equal(5, State.day);
+		World.Click("button_title");
+		World.Until(() => Application.loadedLevel == (int)Levels.Title && World.Shows("Welcome"));
+	}
 }
