@@ -190,4 +190,30 @@ public class FlowTests
 		World.Click("button_title");
 		World.Until(() => Application.loadedLevel == (int)Levels.Title && World.Shows("Welcome"));
 	}
+
+	[Fact]
+	public void Job12_WeekSummary()
+	{
+		World.ToStore();
+		World.Click("OK");
+		State.day = 5;                                     // the last day of the week
+		World.Click("Play (Upgrades)");
+		PlayOutDay();
+		World.Click("summary_continue");
+		World.Until(() => World.Shows("leaderboard_name_me") && World.Shows("You're playing as a guest"), 10);
+		int total = ScoreKeeper.instance.scoresGame.total;
+		Assert.True(World.Shows("Income") && World.Shows("Expenses") && World.Shows("\"" + Helpers.FormatMoney(total - 25000) + "\" [style summary_profitcost]"));
+		Assert.True(World.Shows("Today") && World.Shows("All Time"));
+		GuiControl me = Host.Controls.Find(c => c.Style == "leaderboard_score_me");
+		Assert.Equal(total.ToString(), me.Text);            // the score the portal stored for this week
+		Assert.Contains(Host.Controls, c => c.Style == "leaderboard_name_me" && c.Text == Evvivan.instance.profile.name);
+		Assert.Contains(Host.Controls, c => c.Style == "summary_notenumber" && System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^[0-9,]+(st|nd|rd|th)$"));
+
+		World.Click("button_playagain");
+		World.Until(() => Application.loadedLevel == (int)Levels.Animatic);
+		Assert.Equal(1, State.day);
+		Assert.Equal(0, ScoreKeeper.instance.scoresGame.total);
+		Host.Frame();
+		Assert.False(World.Shows("button_playagain"));
+	}
 }
