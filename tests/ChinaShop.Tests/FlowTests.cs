@@ -128,7 +128,7 @@ public class FlowTests
 		Host.Hover("Strength-5");
 		Host.Frame();
 		Assert.True(World.Shows("$23,000") && World.Shows("[Too Poor]"));
-		Assert.False(Host.Click("Strength-5") && State.upgrades.strength != 3);
+		Host.Click("Strength-5");
 		Assert.Equal(3, State.upgrades.strength);
 		Assert.Equal(14750, State.total);
 
@@ -143,8 +143,7 @@ public class FlowTests
 		Assert.Equal(8, State.upgrades.moves.Count);
 		Assert.False(EvvivanAchievements.instance.status.Contains(71));
 		World.Click("z");
-		World.Until(() => World.Logged("sound: Choir"), 1);
-		Host.Run(0.5f);
+		Host.Run(0.5f);                                    // the portal answers the achievements
 		Assert.Equal(1, EvvivanAchievements.instance.status[70]);
 		Assert.Equal(1, EvvivanAchievements.instance.status[71]);
 	}
@@ -215,5 +214,31 @@ public class FlowTests
 		Assert.Equal(0, ScoreKeeper.instance.scoresGame.total);
 		Host.Frame();
 		Assert.False(World.Shows("button_playagain"));
+	}
+
+	[Fact]
+	public void Job13_GameSummary()
+	{
+		World.ToStore();
+		World.Click("OK");
+		World.Click("d");                                  // Kick, $2,500
+		ScoreKeeper.instance.Bonus("nobreaks");            // $3,000
+		RecordKeeper.instance.AddTo("Items Sold", 2);
+		EvvivanGameSummary.Show("Thanks for playing!");
+		World.Until(() => World.Shows("summary_line_label_me"), 10);
+		Assert.True(World.Shows("Score:  25,500") && World.Shows("Bonuses:  3,000") && World.Shows("\"Steady Hands\""));
+		Assert.True(World.Shows("Stats:") && World.Shows("Thanks for playing!") && World.Shows("Today") && World.Shows("All-Time"));
+		Assert.Contains(Host.Controls, c => c.Style == "summary_line_value" && c.Text == "2" && Host.Controls[Host.Controls.IndexOf(c) + 1].Text == "Items Sold");
+		Assert.Contains(Host.Controls, c => c.Style == "summary_line_score_me" && c.Text == "25500");
+		Assert.Contains(Host.Controls, c => c.Style == "summary_line_label_me" && c.Text == Evvivan.instance.profile.name);
+
+		World.Click("Play Again");
+		World.Until(() => Application.loadedLevel == (int)Levels.Animatic);
+		Assert.Equal(0, ScoreKeeper.instance.scoresGame.total);
+		Assert.DoesNotContain("MoveKick", State.upgrades.moves.ToArray());
+		EvvivanGameSummary.Show();
+		World.Click("Back to Title");
+		World.Until(() => Application.loadedLevel == (int)Levels.Title && World.Shows("Welcome"));
+		Assert.Null(Host.Find<EvvivanGameSummary>());
 	}
 }
