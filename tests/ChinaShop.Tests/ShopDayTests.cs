@@ -1,0 +1,193 @@
+// The shop day (level 6): the minotaur and his moves, items, customers, rage and security, the day timer
+// and HUD, and the scoring rules, driven through the host API on the levels the start builds.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ShopDayTests
+{
+	// The shop day with the given upgrades set as the store leaves them (hints of a first session unseen).
+	static Minotaur ToShop(Action<PlayerUpgrades> upgrades = null)
+	{
+		World.ToStore();
+		if (upgrades != null) upgrades(Game.instance.state.upgrades);
+		SceneChinaShop.moveHintComplete = SceneChinaShop.breakHintComplete = SceneChinaShop.itemHintComplete = false;
+		World.Click("OK");
+		World.Click("Play (Upgrades)");
+		World.Until(() => Application.loadedLevel == (int)Levels.GamePlay && Minotaur.instance);
+		return Minotaur.instance;
+	}
+
+	static void Own(PlayerUpgrades u, params string[] moves) { foreach (string m in moves) u.moves.Add(m); }
+
+	// Runs frames until done, pressing the keys every 0.1 s.
+	static void Mash(Func<bool> done, float seconds, params string[] keys)
+	{
+		for (float t = 0; !done(); t += 0.1f)
+		{
+			Assert.True(t < seconds, "mashing timed out");
+			foreach (string k in keys) Host.Press(k);
+			Host.Run(0.1f);
+		}
+	}
+
+	static T[] All<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+	static float Record(string name, EnumRecordScope scope = EnumRecordScope.Level) { return RecordKeeper.instance.GetValue(name, scope); }
+	static bool Popup(string text) { return All<TextMesh>().Any(t => t.text == text); }
+	static Breakable Item(string name) { return All<Breakable>().First(b => b.item.itemName == name); }
+	static void Smash(Breakable b) { Host.Collide(b.gameObject, Host.FindObject("Back Wall"), new Vector3(0, 0, 20)); }
+	static int Points(string type) { return ScoreKeeper.instance.scoresLevel.GetScoreForType(type); }
+	static readonly string[] Keys = { "a", "s", "d", "f", "q", "w", "e", "r" };
+
+	[Fact]
+	public void Job14_MinotaurAndMoves()
+	{
+		Minotaur m = ToShop(u => { u.strength = 5; Own(u, "MoveCharge", "MoveWhirlwind", "MoveSeismicStomp", "MoveDeepBreathing"); });
+		Assert.Equal(6, m.GetMoves().Length);
+		Assert.True(World.Shows("Use the arrow keys to move."));
+		Transform body = m.controls.transform;
+		Host.Hold("up");
+		Host.Run(1);
+		Host.Release("up");
+		Assert.True(body.position.z > 1, "moved " + body.position);
+		World.Until(() => !World.Shows("Moving Around"), 2);
+		World.Until(() => World.Shows("Space triggers a random move."), 46);
+
+		BaseMove hook = (BaseMove)m.GetComponent("MoveLeftHook");
+		Host.Press("a");
+		Host.Frame();
+		Assert.Equal(0.7f, hook.cooldown, 3);
+		Assert.True(m.animationTarget.IsPlaying("LeftHook"));
+		Assert.Equal(1.2f, m.animationTarget["LeftHook"].speed, 3);
+		Assert.Equal(1, Record("Moves Triggered"));
+		Assert.True(World.Logged("sound: Grunt"));
+		Host.Run(1);
+		Assert.False(World.Shows("Space triggers"));
+		Assert.True(RageManager.instance.minotaurRage > 0);
+
+		Host.Press("w");
+		Host.Run(0.6f);
+		Assert.Same(m.feetMaterialSlide, m.feet[0].material);
+		Assert.Equal(2, m.muscles.pinBoost);
+		Assert.True(body.rigidbody.velocity.z > 1);
+		Host.Run(2);
+		Assert.Same(m.feetMaterialNormal, m.feet[0].material);
+		Host.Press("e");
+		Host.Frame();
+		Assert.Equal(2, m.muscles.jointBoost);
+		Host.Run(1.1f);
+		Assert.Equal(0, m.muscles.jointBoost);
+		Host.Press("r");
+		Host.Run(0.75f);
+		Assert.NotNull(Host.Find<DistortionWave>());
+		Assert.True(World.Logged("sound: Stomp"));
+
+		Host.Press("space");
+		Host.Run(0.3f);
+		Assert.Equal(5, Record("Moves Triggered"));
+		Host.Run(1);
+		float rage = RageManager.instance.minotaurRage;
+		Assert.Equal(0, ((BaseMove)m.GetComponent("MoveDeepBreathing")).cooldown);
+		Host.Press("x");
+		Host.Run(0.5f);
+		Assert.True(RageManager.instance.minotaurRage < rage, "deep breathing calms " + rage + " " + RageManager.instance.minotaurRage);
+	}
+
+	[Fact]
+	public void Job15_Items()
+	{
+		ToShop();
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "Cabinet", "Crystal Bowl", "Plate", "Statue", "Teacup", "Teapot", "Vase", "Wine Glass" }, All<Breakable>().Select(b => b.item.itemName).OrderBy(n => n));
+		Assert.Equal(7, ItemManager.instance.CountPurchasable());
+
+		Breakable plate = Item("Plate");
+		Host.Collide(plate.gameObject, Host.FindObject("Floor"), new Vector3(0, -20, 0));
+		Host.Frame();
+		Assert.True(plate);
+		Smash(plate);
+		Host.Frame();
+		Assert.False(plate);
+		Assert.Equal(2, All<Rigidbody>().Count(r => r.name == "Plate Shard"));
+		Assert.Equal(1, Record("Items Broken"));
+		Assert.Equal(-50, Points("break"));
+		Assert.Equal(25000 - 50, Game.instance.state.total);
+		Assert.True(World.Logged("sound: Break China"));
+		Host.Run(0.3f);
+		Assert.True(Popup("-$50"));
+		World.Until(() => World.Shows("Breaking Things"), 1);
+		Assert.Equal(0, Time.timeScale);
+		World.Click("OK");
+		World.Until(() => !World.Shows("Breaking Things"), 2);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void Job16_Customers()
+	{
+		Minotaur m = ToShop();
+		BaseCustomer c = null;
+		World.Until(() => (c = Host.Find<BaseCustomer>()) && c.desired, 20);
+		Assert.Same(c, c.location.customer);
+		Assert.Equal(c.location.transform.position, c.transform.position);
+		World.Until(() => World.Shows("Fetching Items"), 1);
+		Assert.NotNull(Host.Find<CustomerBalloon>());
+		Assert.True(World.Logged("sound: Horsotaur Order"));
+		float hearts = c.hearts;
+		Host.Run(1);
+		Assert.Equal(1 / 45f, hearts - c.hearts, 3);
+
+		Item wanted = c.desired.item;
+		hearts = c.hearts;
+		Host.Trigger(Host.Find<PickupTrigger>().gameObject, m.controls.gameObject);
+		Host.Frame();
+		Assert.NotNull(wanted.grip);
+		Assert.True(c.hearts > hearts + 0.29f);
+		World.Until(() => !World.Shows("Fetching Items"), 2);
+		m.controls.transform.position += c.location.transform.position - wanted.transform.position;
+		World.Until(() => Record("Items Sold") == 1, 1);
+		Host.Frame();
+		Assert.False(wanted);
+		Assert.Equal(1, c.itemsPurchased);
+		Assert.True(Points("sell") > 0);
+		Assert.True(World.Logged("sound: Delivered"));
+		World.Until(() => !c || c.desired, 10);
+	}
+
+	[Fact]
+	public void Job17_RageAndSecurity()
+	{
+		Minotaur m = ToShop(u => Own(u, "MoveKick", "MoveTopSmash", "MoveTipOver", "MoveCharge", "MoveWhirlwind", "MoveSeismicStomp", "MoveBristle"));
+		SecurityManager security = Host.Find<SecurityManager>();
+		SceneChinaShop.breakHintComplete = true;
+		Mash(() => RageManager.instance.minotaurRage > 0.7f, 30, Keys);
+		Smash(Item("Vase"));
+		Host.Frame();
+		Assert.True(Points("insurance") > 0);
+		Mash(() => security.isTriggered, 10, Keys);
+		Assert.True(Popup("Security Called!"));
+		Mash(() => All<SecurityShooter>().Length == 2, 5, Keys);
+		Assert.Equal(1, Record("Security Encounters"));
+		Dart dart = null;
+		World.Until(() => (dart = All<Dart>().FirstOrDefault()) != null, 3);
+		Assert.Equal(All<Dart>().Length, Record("Arrows Fired"));
+		Host.Collide(dart.gameObject, m.pin.gameObject, -dart.rigidbody.velocity);
+		Host.Frame();
+		Assert.NotNull(dart.joint);
+		Assert.Equal(1, Record("Arrows Connected"));
+		Assert.Equal(0.9f, m.muscles.targetStrength, 3);
+		Host.Run(0.5f);
+		Host.Press("z");
+		Host.Run(0.4f);
+		Assert.Equal(dart.breakForceBristle, dart.joint.breakForce, 3);
+		Host.BreakJoint(dart.joint, 5);
+		Host.Frame();
+		Assert.Equal(1, Record("Arrows Disconnected"));
+		Assert.Equal(1f, m.muscles.targetStrength, 3);
+		Assert.Empty(m.muscles.darts);
+		World.Until(() => All<SecurityShooter>().Length == 0, 30);
+
+	}
+}
