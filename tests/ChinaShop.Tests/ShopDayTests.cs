@@ -190,4 +190,44 @@ public class ShopDayTests
 		World.Until(() => All<SecurityShooter>().Length == 0, 30);
 
 	}
+
+	[Fact]
+	public void Job18_DayTimerAndHud()
+	{
+		Minotaur m = ToShop();
+		Assert.True(World.Shows("Label \"Day 1\"") && World.Shows("\"$25,000\""));
+		Host.Press("a");
+		Host.Frame();
+		Assert.True(World.Shows("<Move Darken>"));
+		World.Until(() => World.Shows("Close in 0:29") || World.Shows("Close in 00:29"), 95);
+		World.Until(() => World.Shows("Closed!"), 31);
+		World.Until(() => Host.Find<GUIDaySummary>() != null, 60);
+		Assert.Equal(0, CustomerManager.instance.activeCustomers.length);
+		Assert.True(m.killInput);
+	}
+
+	[Fact]
+	public void Job19_ScoringRules()
+	{
+		ToShop();
+		SceneChinaShop.breakHintComplete = true;
+		Host.Run(0.5f);
+		Smash(Item("Plate"));
+		Host.Frame();
+		Smash(Item("Teacup"));
+		Host.Frame();
+		DataScoreEvent[] breaks = ScoreKeeper.instance.scoresLevel.scoreEvents.Cast<DataScoreEvent>().Where(e => e.type == "break").ToArray();
+		Assert.Equal(new[] { -50, -100 }, breaks.Select(e => e.points));   // magnified by the combo, then normalised to 50s
+		Assert.Equal(new[] { 1, 2 }, breaks.Select(e => e.combo));
+		ScoreCombo combo = (ScoreCombo)ScoreKeeper.instance.GetCombo("break");
+		Host.Run(5);
+		Assert.Equal(0, combo.currentCombo);
+		Assert.True(ScoreKeeper.instance.scoresLevel.CheckTotals());
+		Assert.Equal(25000 - 150, Game.instance.state.total);
+		foreach (EnumRecordScope scope in new[] { EnumRecordScope.Level, EnumRecordScope.Game, EnumRecordScope.Global })
+			Assert.Equal(2, Record("Items Broken", scope));
+
+		World.Until(() => Host.Find<GUIDaySummary>() != null, 150);
+		Assert.Equal(-1000, Points("bonus"));   // nothing sold; things broken, so no "Steady Hands"
+	}
 }
