@@ -188,6 +188,8 @@ public class ShopDayTests
 		Assert.Equal(1f, m.muscles.targetStrength, 3);
 		Assert.Empty(m.muscles.darts);
 		World.Until(() => All<SecurityShooter>().Length == 0, 30);
+		World.Until(() => Record("Survived Security Encounters") == 1, 5);
+		Assert.True(Record("Security Survival") > 2);
 
 	}
 
