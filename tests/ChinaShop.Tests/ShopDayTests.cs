@@ -232,4 +232,109 @@ public class ShopDayTests
 		World.Until(() => Host.Find<GUIDaySummary>() != null, 150);
 		Assert.Equal(-1000, Points("bonus"));   // nothing sold; things broken, so no "Steady Hands"
 	}
+
+	// Counts the messages a listener gets: minotaur deaths and customers' actions.
+	class Ear : MonoBehaviour
+	{
+		public int died;
+		public System.Collections.Generic.List<string> actions = new System.Collections.Generic.List<string>();
+		public void _MinotaurDied(MessageMinotaurDied msg) { died++; }
+		public void _CustomerAction(MessageCustomerAction msg) { actions.Add(msg.action); }
+	}
+
+	static Ear Listen()
+	{
+		Ear ear = (Ear)new GameObject("Ear").AddComponent(typeof(Ear));
+		Messenger.instance.Listen("minotaur", ear);
+		Messenger.instance.Listen("customer", ear);
+		return ear;
+	}
+
+	[Fact]
+	public void Rules_DartsBringHimDown()
+	{
+		Minotaur m = ToShop(u => Own(u, "MoveKick", "MoveTopSmash", "MoveTipOver", "MoveCharge", "MoveWhirlwind", "MoveSeismicStomp"));
+		SceneChinaShop.breakHintComplete = SceneChinaShop.itemHintComplete = true;
+		Ear ear = Listen();
+		Mash(() => All<SecurityShooter>().Length == 2, 40, Keys);
+		// each dart stuck while still flying at him; the last two together, so that he goes down with nine in him
+		var tried = new System.Collections.Generic.HashSet<Dart>();
+		Mash(() =>
+		{
+			Dart[] fresh = All<Dart>().Where(d => !tried.Contains(d) && Vector3.Dot(m.pin.transform.position - d.transform.position, d.rigidbody.velocity) > 0).ToArray();
+			if (fresh.Length >= (m.muscles.darts.Count < 7 ? 1 : 2))
+				foreach (Dart d in fresh) { tried.Add(d); Host.Collide(d.gameObject, m.pin.gameObject, -d.rigidbody.velocity); }
+			return m.muscles.darts.Count >= 9;
+		}, 20, Keys);
+		Assert.True(m.muscles.targetStrength < 0.1f);
+		Assert.Equal(1f, m.alive);
+		World.Until(() => ear.died == 1, 2);
+		Assert.True(m.muscles.strength <= m.muscles.stunnedThreshold);
+		Assert.NotEmpty(All<BaseCustomer>());
+		Assert.All(All<BaseCustomer>(), c => Assert.True(c.leaving));
+		Host.Frame();
+		Assert.Empty(All<SecurityShooter>());
+		World.Until(() => Host.Find<GUIDaySummary>() != null, 1);
+		Assert.True(m.killInput);
+		Host.Run(4.5f);   // past the security manager's check for survival
+		Assert.Equal(0f, m.alive);
+		Assert.Equal(1f, m.dead);
+		Assert.Equal(1, ear.died);
+		string[] bonuses = ScoreKeeper.instance.scoresLevel.scoreEvents.Cast<DataScoreEvent>().Where(e => e.type == "bonus").Select(e => e.variant).ToArray();
+		Assert.Contains("dartdeath", bonuses);
+		Assert.DoesNotContain("dartalive", bonuses);
+		Assert.Equal(0, Record("Survived Security Encounters"));
+	}
+
+	[Fact]
+	public void Rules_CustomerHearts()
+	{
+		ToShop(u => Own(u, "MoveKick", "MoveTopSmash", "MoveCharge", "MoveWhirlwind"));
+		SceneChinaShop.breakHintComplete = SceneChinaShop.itemHintComplete = true;
+		Ear ear = Listen();
+		BaseCustomer c = null;
+		World.Until(() => (c = Host.Find<BaseCustomer>()) && c.desired, 20);
+		float hearts = c.hearts;
+		Host.Frame();
+		float calm = hearts - c.hearts;
+		Mash(() => RageManager.instance.minotaurRage > 0.5f && (c = All<BaseCustomer>().FirstOrDefault(x => x.desired && !x.leaving)), 40, Keys);
+		hearts = c.hearts;
+		Host.Frame();
+		Assert.True(hearts - c.hearts > 4 * calm, "enraged drain " + (hearts - c.hearts) + " calm " + calm);
+
+		Smash(Item(c.desired.item.itemName));
+		Host.Frame();
+		Assert.True(c.hearts <= 0);
+		Assert.True(c.leaving);
+		Assert.Equal(new[] { "LeaveAngry" }, ear.actions.Where(a => a.StartsWith("Leave")));
+		Assert.True(World.Logged(" Angry"));
+
+		foreach (Breakable b in All<Breakable>().Where(b => b.item.purchasable))
+			Smash(b);
+		Host.Frame();
+		Assert.Equal(0, ItemManager.instance.CountPurchasable());
+		BaseCustomer next = null;
+		World.Until(() => (next = All<BaseCustomer>().FirstOrDefault(x => x != c)) && next.leaving, 40);
+		Assert.Null(next.desired);
+		Assert.Equal(2, ear.actions.Count(a => a == "LeaveAngry"));
+	}
+
+	[Fact]
+	public void Rules_RecordScopes_AcrossDays()
+	{
+		ToShop();
+		SceneChinaShop.breakHintComplete = true;
+		Host.Run(0.5f);
+		Smash(Item("Plate"));
+		World.Until(() => Host.Find<GUIDaySummary>() != null, 150);
+		World.Click("summary_continue");
+		World.Until(() => Application.loadedLevel == (int)Levels.GameUpgrade && Game.instance.state.day == 2);
+		Host.Frame();
+		Assert.Equal(new[] { 0f, 1f, 1f }, new[] { EnumRecordScope.Level, EnumRecordScope.Game, EnumRecordScope.Global }.Select(s => Record("Items Broken", s)));
+		EvvivanGameSummary.Show();
+		World.Click("Play Again");
+		World.Until(() => Application.loadedLevel == (int)Levels.Animatic);
+		Assert.Equal(0, Record("Items Broken", EnumRecordScope.Game));
+		Assert.Equal(1, Record("Items Broken", EnumRecordScope.Global));
+	}
 }
