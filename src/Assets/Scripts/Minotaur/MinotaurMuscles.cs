@@ -6,7 +6,7 @@ public class MinotaurMuscles : MonoBehaviour {
 	public MimicPose pose;
 	public float targetStrength = 1.0f;
 	public float strength = 1.0f;
-	public float stunnedThreshold = 0.25f;
+	public float stunnedThreshold = 0.1f;
 	public float strengthSpeed = 0.5f;
 	public float fallTime = 1.5f;
 	[HideInInspector] public float pinBoost = 0.0f;
