@@ -162,7 +162,12 @@ public class ShopDayTests
 		Minotaur m = ToShop(u => Own(u, "MoveKick", "MoveTopSmash", "MoveTipOver", "MoveCharge", "MoveWhirlwind", "MoveSeismicStomp", "MoveBristle"));
 		SecurityManager security = Host.Find<SecurityManager>();
 		SceneChinaShop.breakHintComplete = true;
+		LightingManager lights = Host.Find<LightingManager>();
+		GameMusic music = Host.Find<GameMusic>();
+		Host.Run(1);
+		Assert.True(music.peaceful.volume > music.rageful.volume && lights.calmLight.intensity > lights.rageLight.intensity);
 		Mash(() => RageManager.instance.minotaurRage > 0.7f, 30, Keys);
+		Assert.True(music.rageful.volume > music.peaceful.volume && lights.rageLight.intensity > lights.calmLight.intensity);   // light and music follow rage (job 18)
 		Smash(Item("Vase"));
 		Host.Frame();
 		Assert.True(Points("insurance") > 0);
