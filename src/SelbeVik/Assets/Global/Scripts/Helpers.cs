@@ -26,15 +26,15 @@ public static class Helpers {
 	}
 	
 	public static void ShuffleArray(UnityScript.Lang.Array array) {
-		for (int i = array.length - 1; i > 0; i--) {
-			int j = UnityEngine.Random.Range(0, i + 1);
-			object t = array[i];
-			array[i] = array[j];
-			array[j] = t;
-		}
+		Shuffle(array);
 	}
 	
 	public static void ShuffleArrayList(ArrayList list) {
+		Shuffle(list);
+	}
+	
+	// In place, with UnityEngine.Random.
+	static void Shuffle(IList list) {
 		for (int i = list.Count - 1; i > 0; i--) {
 			int j = UnityEngine.Random.Range(0, i + 1);
 			object t = list[i];
