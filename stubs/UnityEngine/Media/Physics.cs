@@ -1,5 +1,5 @@
 // Stand-in for Unity's physics (UnityEngine): Rigidbody keeps velocity (forces change it) and moves its transform each
-// fixed step, with drag but no gravity and no collisions; colliders, materials, Collision/ContactPoint hold values.
+// fixed step, with no gravity and no collisions; colliders, materials, Collision/ContactPoint hold values.
 using System;
 using System.Collections.Generic;
 
@@ -10,85 +10,38 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
-		public float drag;
-		public float angularDrag = 0.05f;
 		public bool isKinematic;
 		public bool useGravity = true;
 		public bool freezeRotation;
 		public bool detectCollisions = true;
 		public Vector3 centerOfMass;
-		public float maxAngularVelocity = 7f;
-		Vector3 force, torque;          // Force/Acceleration parts, applied at the next fixed step (as velocity change per second)
-		bool sleeping;
-
-		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-
-		float InvMass { get { return mass > 0f ? 1f / mass : 0f; } }
+		Vector3 force;          // Force/Acceleration parts, applied at the next fixed step (as velocity change per second)
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
-			sleeping = false;
+			float invMass = mass > 0f ? 1f / mass : 0f;
 			switch (mode)
 			{
-				case ForceMode.Force: this.force += force * InvMass; break;
+				case ForceMode.Force: this.force += force * invMass; break;
 				case ForceMode.Acceleration: this.force += force; break;
-				case ForceMode.Impulse: velocity += force * InvMass; break;
+				case ForceMode.Impulse: velocity += force * invMass; break;
 				case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}
 
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force, ForceMode.Force); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.rotation * force, mode); }
 
-		// Torque turns as if the inertia were the mass (no inertia tensor here).
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
-		public void AddTorque(Vector3 torque, ForceMode mode)
-		{
-			if (isKinematic) return;
-			sleeping = false;
-			switch (mode)
-			{
-				case ForceMode.Force: this.torque += torque * InvMass; break;
-				case ForceMode.Acceleration: this.torque += torque; break;
-				case ForceMode.Impulse: angularVelocity += torque * InvMass; break;
-				case ForceMode.VelocityChange: angularVelocity += torque; break;
-			}
-		}
-		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque, ForceMode.Force); }
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.rotation * torque, mode); }
-
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
-		{
-			AddForce(force, mode);
-			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
-		}
-
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-
-		public void Sleep() { sleeping = true; velocity = angularVelocity = force = torque = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
-
-		// One physics step: pending forces, drag, then the transform moves by velocity and turns by angularVelocity.
+		// One physics step: pending forces, then the transform moves by velocity.
 		protected internal override void EngineFixedStep(float dt)
 		{
-			Vector3 f = force, t = torque;
-			force = torque = Vector3.zero;
-			if (isKinematic || sleeping) return;
+			Vector3 f = force;
+			force = Vector3.zero;
+			if (isKinematic) return;
 			velocity += f * dt;
-			angularVelocity += t * dt;
-			velocity *= Mathf.Clamp01(1f - drag * dt);
-			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
-			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
-			if (freezeRotation) angularVelocity = Vector3.zero;
 			if (velocity != Vector3.zero) transform.position += velocity * dt;
-			float w = angularVelocity.magnitude;
-			if (w > 0f) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * transform.rotation;
 		}
 	}
 
