@@ -11,12 +11,8 @@ public class ShopDayTests
 	// The shop day with the given upgrades set as the store leaves them (hints of a first session unseen).
 	static Minotaur ToShop(Action<PlayerUpgrades> upgrades = null)
 	{
-		World.ToStore();
-		if (upgrades != null) upgrades(Game.instance.state.upgrades);
 		SceneChinaShop.moveHintComplete = SceneChinaShop.breakHintComplete = SceneChinaShop.itemHintComplete = false;
-		World.Click("OK");
-		World.Click("Play (Upgrades)");
-		World.Until(() => Application.loadedLevel == (int)Levels.GamePlay && Minotaur.instance);
+		World.ToShopDay(upgrades);
 		return Minotaur.instance;
 	}
 

@@ -42,7 +42,8 @@ public static class World
 	{
 		for (float t = 0; !done(); t += 0.02f)
 		{
-			Assert.True(t < seconds, "timed out; screen:\n" + Host.ScreenText() + "\nlog tail:\n" + string.Join("\n", Host.Log.GetRange(Math.Max(0, Host.Log.Count - 15), Math.Min(15, Host.Log.Count))));
+			if (t >= seconds)
+				Assert.Fail("timed out; screen:\n" + Host.ScreenText() + "\nlog tail:\n" + string.Join("\n", Host.Log.GetRange(Math.Max(0, Host.Log.Count - 15), Math.Min(15, Host.Log.Count))));
 			Host.Frame();
 		}
 	}
@@ -80,9 +81,12 @@ public static class World
 		Until(() => Application.loadedLevel == (int)Levels.GameUpgrade);
 	}
 
-	public static void ToShopDay()
+	// upgrades: set as the store leaves them, before the day starts.
+	public static void ToShopDay(Action<PlayerUpgrades> upgrades = null)
 	{
 		ToStore();
+		if (upgrades != null)
+			upgrades(Game.instance.state.upgrades);
 		Click("OK");
 		Click("Play (Upgrades)");
 		Until(() => Application.loadedLevel == (int)Levels.GamePlay && Minotaur.instance);
