@@ -128,6 +128,7 @@ public class Evvivan : MonoBehaviour
 	public void SaveProfile()
 		{
 		MessageEvvivanSaveProfile msg		= new MessageEvvivanSaveProfile(profile);
+		Messenger.instance.Deliver();
 			
 		string buffer = "";
 		

@@ -51,6 +51,7 @@ public class Breakable : MonoBehaviour
 	public void Kill(Vector3 relativeVelocity)
 	{
 		MessageItemBroken msg = new MessageItemBroken((Item) GetComponent(typeof(Item)));
+		Messenger.instance.Deliver();
 
 
 		DataRecord record = RecordKeeper.instance.AddTo("Items Broken", 1);

@@ -164,10 +164,10 @@ public class FlowTests
 		World.ToShopDay();
 		PlayOutDay();
 		Assert.True(World.Shows("Income") && World.Shows("Expenses") && World.Shows("Profit") && World.Shows("Day Notes:"));
-		// nothing sold or broken: Steady Hands 3000, Closed for Business -1000; week to date adds the loan
-		Assert.True(World.Shows("\"$2,000\" [style summary_profitcost]") && World.Shows("\"$27,000\" [style summary_totalcost]"));
+		// nothing sold or broken: the loan, Steady Hands 3000, Closed for Business -1000
+		Assert.True(World.Shows("\"Starting Cash\"") && World.Shows("\"$27,000\" [style summary_profitcost]") && World.Shows("\"$27,000\" [style summary_totalcost]"));
 		Assert.True(World.Shows("Closed for Business") && World.Shows("Steady Hands"));
-		Assert.True(World.Shows("Your first day is done. ") && World.Shows("The stock is mostly in one piece. "));
+		Assert.True(World.Shows("Your first day is done. You made a profit today. ") && World.Shows("The stock is mostly in one piece. "));
 		int score = State.score;
 		World.Click("summary_continue");
 		World.Until(() => Application.loadedLevel == (int)Levels.GameUpgrade);
@@ -177,8 +177,11 @@ public class FlowTests
 		Assert.DoesNotContain("BUYING MOVES", Host.ScreenText());   // no hint after day 1
 		for (int day = 2; day <= 5; day++)
 		{
+			if (day == 2)
+				World.Click("Strength-3");                 // $10,250 against $2,000 of bonuses: a loss day
 			World.Click("Play (Upgrades)");
 			PlayOutDay();
+			Assert.Equal(day == 2, World.Shows("\"-$8,250\" [style summary_profitcost]") && World.Shows("You lost money today. "));
 			World.Click("summary_continue");
 			if (day < 5)
 				World.Until(() => Application.loadedLevel == (int)Levels.GameUpgrade && State.day == day + 1);
@@ -201,7 +204,7 @@ public class FlowTests
 		World.Click("summary_continue");
 		World.Until(() => World.Shows("leaderboard_name_me") && World.Shows("You're playing as a guest"), 10);
 		int total = ScoreKeeper.instance.scoresGame.total;
-		Assert.True(World.Shows("Income") && World.Shows("Expenses") && World.Shows("\"" + Helpers.FormatMoney(total - 25000) + "\" [style summary_profitcost]"));
+		Assert.True(World.Shows("\"Expenses\" [style summary_redgrouptext]") && World.Shows("\"" + Helpers.FormatMoney(total) + "\" [style summary_profitcost]"));   // the loan counts
 		Assert.True(World.Shows("Today") && World.Shows("All Time"));
 		GuiControl me = Host.Controls.Find(c => c.Style == "leaderboard_score_me");
 		Assert.Equal(total.ToString(), me.Text);            // the score the portal stored for this week

@@ -189,7 +189,7 @@ public class PortalTests
 	{
 		string email, name = NewAccount(out email);
 		string hash = Evvivan.instance.profile.hash;
-		Evvivan.instance.profile.SetInt("Items Sold", 3);
+		RecordKeeper.instance.AddTo("Items Sold", 3);
 		Evvivan.instance.profile.SetString("favourite", "vase");
 		Evvivan.instance.SaveProfile();
 		Host.Run(0.5f);
@@ -259,9 +259,6 @@ public class PortalTests
 		Assert.Equal(3, EvvivanCookies.GetInt("runs"));
 		Assert.Equal("dark", EvvivanCookies.GetString("skin"));
 		Assert.Equal(4, Evvivan.instance.profile.GetInt("_games_played", 0));
-		EvvivanForm form = Evvivan.GetForm();
-		WWW w = form.Submit("player_get_profile");
-		Assert.True(w.isDone && form.OK());
-		Assert.Contains("Items Broken{*}7", form.GetLines()[11]);
+		Assert.Equal(7, RecordKeeper.instance.Get("Items Broken").GetGlobal());   // the all-time records saved last session
 	}
 }

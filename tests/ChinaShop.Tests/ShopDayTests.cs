@@ -167,6 +167,7 @@ public class ShopDayTests
 		Smash(Item("Vase"));
 		Host.Frame();
 		Assert.True(Points("insurance") > 0);
+		Assert.Equal(1, EvvivanAchievements.instance.status[74]);   // the first insured break: the portal is asked
 		Mash(() => security.isTriggered, 10, Keys);
 		Assert.True(Popup("Security Called!"));
 		Mash(() => All<SecurityShooter>().Length == 2, 5, Keys);
@@ -280,6 +281,7 @@ public class ShopDayTests
 		Host.Run(4.5f);   // past the security manager's check for survival
 		Assert.Equal(0f, m.alive);
 		Assert.Equal(1f, m.dead);
+		Assert.True(World.Logged("sound: Day Complete Bad") && !World.Logged("sound: Day Complete Good"));
 		Assert.Equal(1, ear.died);
 		string[] bonuses = ScoreKeeper.instance.scoresLevel.scoreEvents.Cast<DataScoreEvent>().Where(e => e.type == "bonus").Select(e => e.variant).ToArray();
 		Assert.Contains("dartdeath", bonuses);

@@ -46,6 +46,7 @@ public class SceneUpgrade : MonoBehaviour
 		state = Game.instance.state;
 		
 		new MessageNewLevel ();
+		Messenger.instance.Deliver();
 		ScoreKeeper.instance.NewLevel();
 		ScoreKeeper.instance.levelID = "day" + Game.instance.state.day;
 		

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 // Delivers each Message to the listeners of its channel as SendMessage("_" + name without "Message", msg).
-// Messages are queued and delivered in LateUpdate and again at the end of the frame (after OnGUI).
+// Messages are queued and delivered in LateUpdate and again at the end of the frame (after OnGUI), or at
+// once where a sender calls Deliver on the line after it needs its listeners to have run.
 [System.Serializable]
 [AddComponentMenu("Global/Messenger")]
 public class Messenger : MonoBehaviour
@@ -63,7 +64,7 @@ public class Messenger : MonoBehaviour
     }
 
     // Handlers may send more messages: they are delivered in this same pass.
-    private void Deliver()
+    public void Deliver()
     {
         while (queue.Count > 0)
         {

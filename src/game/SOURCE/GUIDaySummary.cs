@@ -66,7 +66,7 @@ public class GUIDaySummary : MonoBehaviour {
     {
 	paragraph = string.Empty;
 	paragraph += textDay[Game.instance.state.day-1];
-	paragraph += textProfitable[listIncome.total > listExpenses.total ? 1 : 0];
+	paragraph += textProfitable[listIncome.total + listExpenses.total > 0 ? 1 : 0];
 	int itemsBroken = (int)RecordKeeper.instance.GetValue("Items Broken", EnumRecordScope.Level);
 	int itembreaksindex = (textItemBreaks.Length * itemsBroken) / 100;
 	if(itembreaksindex >= textItemBreaks.Length) itembreaksindex = textItemBreaks.Length-1;

@@ -8,7 +8,7 @@ public class MinotaurMuscles : MonoBehaviour {
 	public float strength = 1.0f;
 	public float stunnedThreshold = 0.1f;
 	public float strengthSpeed = 0.5f;
-	public float fallTime = 1.5f;
+	public float fallTime = 0.5f;   // down before the day ends 0.3 s later and its jingle picks good or bad at 0.5 s
 	[HideInInspector] public float pinBoost = 0.0f;
 	[HideInInspector] public float jointBoost = 0.0f;
 	[HideInInspector] public List<Dart> darts;
