@@ -1,5 +1,5 @@
 // The start: plays Unity's part. Loads level 0 (Scenes builds the levels), runs frames in real time
-// (or as fast as asked with --fast), prints the screen when it changes and the new log lines (log and
+// (or as fast as asked with --fast; --debug sets the Global object's debug), prints the screen when it changes and the new log lines (log and
 // sounds), and reads commands from standard input, one a line.
 using System;
 using System.Collections.Concurrent;
@@ -18,6 +18,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		bool fast = Array.IndexOf(args, "--fast") >= 0;
+		Scenes.debug = Array.IndexOf(args, "--debug") >= 0;
 		BlockingCollection<string> input = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
 		{
@@ -86,6 +87,7 @@ static class Program
 				break;
 			case "type": Host.Type(w[1], Rest(w, 2)); break;
 			case "hover": Host.Hover(Rest(w, 1)); break;
+			case "mouse": Host.MouseAt(Number(w[1]), Number(w[2])); break;
 			case "hit":
 				GameObject a = Find(w[1]), b = Find(w[2]);
 				Vector3 way = b.transform.position - a.transform.position;
@@ -103,7 +105,7 @@ static class Program
 			case "quit": return -1;
 			default:
 				Console.WriteLine("commands: wait N | press/hold/release KEY | click TEXT | type CONTROL TEXT | hover TOOLTIP"
-					+ " | hit A B SPEED | enter TRIGGER OTHER | break OBJECT | screen | quit");
+					+ " | mouse X Y | hit A B SPEED | enter TRIGGER OTHER | break OBJECT | screen | quit");
 				break;
 		}
 		return 0;

@@ -6,6 +6,8 @@ using Object = UnityEngine.Object;
 
 public static class Scenes
 {
+	public static bool debug;   // the Global object's Inspector value (the start's --debug)
+
 	public static void Install()
 	{
 		Host.LevelLoader = Build;
@@ -36,6 +38,7 @@ public static class Scenes
 		g.defaultSkin = Skin("Default Skin");
 		g.gameVersion = "v1.0";
 		g.build = EnumBuildTarget.Evvivan;
+		g.debug = debug;
 		Add<DebugWatch>(global);
 
 		Add<Game>(Obj("Game"));
@@ -383,6 +386,12 @@ public static class Scenes
 		GameObject debug = Obj("Debug");
 		Add<DebugStats>(debug);
 		Add<Tune>(debug);
+		if (Scenes.debug)
+		{
+			DartDebug darts = Add<DartDebug>(debug);   // right click: a dart at what the mouse points at
+			darts.prefabDart = ((SecurityShooter)security.tempSpawn.GetComponent(typeof(SecurityShooter))).prefabDart;
+			darts.mask = -1;
+		}
 
 		// the floor plan: spawn points, counters, item blocks
 		GameObject floor = Obj("Floor", null, Vector3.zero);

@@ -256,9 +256,17 @@ public class LibraryTests
 		Assert.False(World.Shows("Alive:") || World.Shows("Item Manager") || World.Shows("Strength:"));
 		Assert.Null(Object.FindObjectOfType(typeof(GUIDaySummary)));
 		Assert.True(World.Shows("1000 x 750") && World.Shows("Sale"));   // these two always show
+		Assert.Null(Host.Find<DartDebug>());
 
-		Global.instance.debug = true;
-		Host.Run(0.1f);
+		Scenes.debug = true;   // the start's --debug
+		try { DebugOn(); }
+		finally { Scenes.debug = false; }
+	}
+
+	static void DebugOn()
+	{
+		World.ToShopDay();
+		Host.Run(1);
 		Assert.True(World.Shows("Alive: 1.00") && World.Shows("Breakables: "), Host.ScreenText());
 		Host.Press("t");   // stun: he weakens until g
 		Host.Run(3);
@@ -277,6 +285,22 @@ public class LibraryTests
 		Host.Press("y");
 		Host.Frame();
 		Assert.Equal(1, RecordKeeper.instance.Get("Items Broken").GetValue());
+		World.Until(() => World.Shows("TextMesh \"-$"), 1);   // the break's money popup
+
+		// a right click on the floor: a dart flies at the point hit; at empty space: none
+		Ray ray = Camera.main.ScreenPointToRay(new Vector3(100, 100, 0));
+		Vector3 floor = ray.GetPoint((ray.origin.y - 0.05f) / -ray.direction.y);
+		Host.MouseAt(100, 100);
+		Host.Press("mouse 1");
+		Host.Frame();
+		Dart dart = Host.Find<Dart>();
+		Near((floor - dart.transform.position).normalized, dart.transform.forward);
+		Host.Frame();
+		Near(dart.transform.forward, dart.rigidbody.velocity.normalized);
+		Host.MouseAt(500, 749);
+		Host.Press("mouse 1");
+		Host.Frame();
+		Assert.Single(Object.FindObjectsOfType(typeof(Dart)));
 		Host.Press("o");
 		World.Until(() => Object.FindObjectOfType(typeof(GUIDaySummary)) != null, 10);
 	}

@@ -1,6 +1,5 @@
 // Jobs 1-7, 20, 21: getting in through the Evvivan portal stand-in, achievements, profile, cookies, protected values.
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -38,9 +37,12 @@ public class PortalTests
 		Host.Frame();
 	}
 
-	static bool Flag(string field)
+	// The field drawn after that label shows a tint on the screen.
+	static bool Flagged(string label)
 	{
-		return (bool)typeof(EvvivanLogin).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Host.Find<EvvivanLogin>());
+		string[] lines = Host.ScreenText().Split('\n');
+		int i = Array.FindIndex(lines, l => l.StartsWith("Label \"" + label + "\""));
+		return lines[i + 1].StartsWith("TextField") && lines[i + 1].Contains("{tint");
 	}
 
 	static void Run(System.Collections.IEnumerator routine, Func<bool> done)
@@ -135,11 +137,11 @@ public class PortalTests
 		Fill(email.ToUpperInvariant(), "Other" + name, "two", "two");
 		World.Click("Create New Account");
 		World.Until(() => World.Shows("That email address is already registered."));
-		Assert.True(Flag("flagEmail") && !Flag("flagName"));
+		Assert.True(Flagged("Email:") && !Flagged("Username:"));
 		Fill("other" + email, name, "two", "two");
 		World.Click("Create New Account");
 		World.Until(() => World.Shows("That username is already taken."));
-		Assert.True(Flag("flagName") && !Flag("flagEmail"));
+		Assert.True(Flagged("Username:") && !Flagged("Email:"));
 		Assert.Equal((int)Levels.Login, Application.loadedLevel);
 		Assert.False(Evvivan.instance.profile.online);
 		World.Click("Back to Login");

@@ -31,7 +31,6 @@ public class ShopDayTests
 
 	static T[] All<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	static float Record(string name, EnumRecordScope scope = EnumRecordScope.Level) { return RecordKeeper.instance.GetValue(name, scope); }
-	static bool Popup(string text) { return All<TextMesh>().Any(t => t.text == text); }
 	static Breakable Item(string name) { return All<Breakable>().First(b => b.item.itemName == name); }
 	static void Smash(Breakable b) { Host.Collide(b.gameObject, Host.FindObject("Back Wall"), new Vector3(0, 0, 20)); }
 	static int Points(string type) { return ScoreKeeper.instance.scoresLevel.GetScoreForType(type); }
@@ -112,7 +111,7 @@ public class ShopDayTests
 		Assert.Equal(25000 - 50, Game.instance.state.total);
 		Assert.True(World.Logged("sound: Break China"));
 		Host.Run(0.3f);
-		Assert.True(Popup("-$50"));
+		Assert.True(World.Shows("TextMesh \"-$50\""));
 		World.Until(() => World.Shows("Breaking Things"), 1);
 		Assert.Equal(0, Time.timeScale);
 		World.Click("OK");
@@ -169,7 +168,7 @@ public class ShopDayTests
 		Assert.True(Points("insurance") > 0);
 		Assert.Equal(1, EvvivanAchievements.instance.status[74]);   // the first insured break: the portal is asked
 		Mash(() => security.isTriggered, 10, Keys);
-		Assert.True(Popup("Security Called!"));
+		Assert.True(World.Shows("TextMesh \"Security Called!\""));
 		Mash(() => All<SecurityShooter>().Length == 2, 5, Keys);
 		Assert.Equal(1, Record("Security Encounters"));
 		Dart dart = null;

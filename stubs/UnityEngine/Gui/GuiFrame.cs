@@ -28,6 +28,7 @@ namespace UnityEngine
 			Pass(EventType.Layout, drawAll);
 			screen = new List<GuiControl>();
 			AddGuiTextures();
+			AddTextMeshes();
 			Pass(EventType.Repaint, drawAll);
 			Host.Controls = screen;
 		}
@@ -56,6 +57,14 @@ namespace UnityEngine
 				if (g != null && g.enabled && g.color.a > 0)
 					screen.Add(new GuiControl { Kind = "GUITexture", Image = g.texture != null ? g.texture.name : "", Text = "", Tooltip = "", Style = "" });
 			}
+		}
+
+		// 3D text (score popups) listed as the camera would show it: each live TextMesh whose renderer is on.
+		static void AddTextMeshes()
+		{
+			foreach (TextMesh t in Object.FindObjectsOfType(typeof(TextMesh)))
+				if (t.renderer == null || t.renderer.enabled)
+					screen.Add(new GuiControl { Kind = "TextMesh", Text = t.text });
 		}
 
 		internal static void Reset()
@@ -98,7 +107,8 @@ namespace UnityEngine
 				Tooltip = tip,
 				Style = style != null && style.name != null ? style.name : "",
 				Rect = rect,
-				Name = name ?? ""
+				Name = name ?? "",
+				Tint = GUI.backgroundColor
 			});
 		}
 

@@ -7,13 +7,14 @@ namespace UnityEngine
 {
 	public class GuiControl
 	{
-		public string Kind = "";      // Label, Button, Window, TextField, Slider, SelectionGrid, DrawTexture, GUITexture
+		public string Kind = "";      // Label, Button, Window, TextField, Slider, SelectionGrid, DrawTexture, GUITexture, TextMesh
 		public string Text = "";
 		public string Image = "";     // texture name
 		public string Tooltip = "";
 		public string Style = "";
 		public Rect Rect;             // its rect, or a nominal one inside its layout area
 		public string Name = "";      // GUI.SetNextControlName
+		public Color Tint = Color.white;   // GUI.backgroundColor when drawn
 
 		public override string ToString()
 		{
@@ -23,6 +24,7 @@ namespace UnityEngine
 			if (Name.Length > 0) b.Append(" #").Append(Name);
 			if (Style.Length > 0) b.Append(" [style ").Append(Style).Append(']');
 			if (Tooltip.Length > 0) b.Append(" (").Append(Tooltip).Append(')');
+			if (Tint != Color.white) b.Append(" {tint ").Append(Tint).Append('}');
 			return b.ToString();
 		}
 	}

@@ -9,6 +9,7 @@ namespace UnityEngine
 		public Vector3 point;
 		public Vector3 normal;
 		public float distance;
+		public Collider collider;
 	}
 
 	[Serializable]

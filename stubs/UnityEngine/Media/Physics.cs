@@ -166,9 +166,49 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		static readonly List<KeyValuePair<Collider, Collider>> ignored = new List<KeyValuePair<Collider, Collider>>();
 
-		// No scene geometry is simulated: rays hit nothing.
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+		// The nearest of the live, enabled, non-trigger colliders on the mask's layers, by their world bounds.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider)))
+			{
+				float d;
+				Vector3 normal;
+				if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0 || !Enter(c.bounds, ray, out d, out normal)
+					|| d > distance || hitInfo.collider != null && d >= hitInfo.distance) continue;
+				hitInfo.point = ray.GetPoint(d);
+				hitInfo.normal = normal;
+				hitInfo.distance = d;
+				hitInfo.collider = c;
+			}
+			return hitInfo.collider != null;
+		}
+
+		// Where the ray enters the box (slab test) and the normal of the face it enters by; false when it
+		// misses or starts inside.
+		static bool Enter(Bounds b, Ray ray, out float near, out Vector3 normal)
+		{
+			Vector3[] axes = { Vector3.right, Vector3.up, Vector3.forward };
+			near = 0f;
+			normal = Vector3.zero;
+			float far = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = Vector3.Dot(ray.origin, axes[i]), d = Vector3.Dot(ray.direction, axes[i]);
+				float lo = Vector3.Dot(b.min, axes[i]), hi = Vector3.Dot(b.max, axes[i]);
+				if (Mathf.Abs(d) < 1e-6f)
+				{
+					if (o < lo || o > hi) return false;
+					continue;
+				}
+				float t1 = (lo - o) / d, t2 = (hi - o) / d, sign = -1f;
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; sign = 1f; }
+				if (t1 > near) { near = t1; normal = axes[i] * sign; }
+				far = Mathf.Min(far, t2);
+				if (near > far) return false;
+			}
+			return normal != Vector3.zero;
+		}
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
 		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
