@@ -16,8 +16,6 @@ namespace UnityEngine
 		internal static bool inFixed;
 		public static float time { get { return (float)(inFixed ? fixedNow : now); } }
 		public static float deltaTime { get { return inFixed ? fixedDelta : delta; } }
-		public static float fixedTime { get { return (float)fixedNow; } }
-		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
 		public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static int frameCount { get { return frames; } }
@@ -27,7 +25,7 @@ namespace UnityEngine
 	// Keys by Unity's names ("up", "space", "return", "a"); mouse buttons are kept as "mouse 0".."mouse 2".
 	public static class Input
 	{
-		internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+		internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>();
 		static readonly List<KeyValuePair<string, bool>> queued = new List<KeyValuePair<string, bool>>();
 		static readonly List<string> releaseNext = new List<string>();
 		internal static Vector3 mouse;
@@ -35,12 +33,7 @@ namespace UnityEngine
 		static string Norm(string key) { return (key ?? "").Trim().ToLowerInvariant(); }
 		public static bool GetKey(string name) { return held.Contains(Norm(name)); }
 		public static bool GetKeyDown(string name) { return down.Contains(Norm(name)); }
-		public static bool GetKeyUp(string name) { return up.Contains(Norm(name)); }
-		public static bool GetMouseButton(int button) { return GetKey("mouse " + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown("mouse " + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp("mouse " + button); }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 		public static float GetAxisRaw(string axisName)
@@ -51,23 +44,22 @@ namespace UnityEngine
 		}
 
 		internal static void Queue(string key, bool release) { queued.Add(new KeyValuePair<string, bool>(Norm(key), release)); }
-		// At the start of a frame: what the host queued becomes this frame's down/up; a key pressed and released
-		// before the same frame stays held for that frame and goes up on the next one.
+		// At the start of a frame: what the host queued becomes this frame's down/released; a key pressed and released
+		// before the same frame stays held for that frame and is released on the next one.
 		internal static void NextFrame()
 		{
 			down.Clear();
-			up.Clear();
-			foreach (string k in releaseNext) if (held.Remove(k)) up.Add(k);
+			foreach (string k in releaseNext) held.Remove(k);
 			releaseNext.Clear();
 			foreach (var e in queued)
 			{
 				if (!e.Value) { if (held.Add(e.Key)) down.Add(e.Key); }
 				else if (down.Contains(e.Key)) releaseNext.Add(e.Key);
-				else if (held.Remove(e.Key)) up.Add(e.Key);
+				else held.Remove(e.Key);
 			}
 			queued.Clear();
 		}
-		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); releaseNext.Clear(); mouse = Vector3.zero; }
+		internal static void Reset() { held.Clear(); down.Clear(); queued.Clear(); releaseNext.Clear(); mouse = Vector3.zero; }
 	}
 
 	public enum RuntimePlatform
@@ -95,9 +87,6 @@ namespace UnityEngine
 		{
 			Host.Print("ExternalCall: " + functionName + "(" + string.Join(", ", args ?? new object[0]) + ")");
 		}
-		public static void ExternalEval(string script) { Host.Print("ExternalEval: " + script); }
-		public static void OpenURL(string url) { Host.Print("OpenURL: " + url); }
-		public static void Quit() { Host.Print("Quit"); }
 	}
 
 	public static class Screen
@@ -183,9 +172,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-		public static void DeleteAll() { Data.Clear(); Save(); }
 		internal static void Forget() { data = null; }
 	}
 

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public string tag { get { return tagName; } set { tagName = value ?? "Untagged"; } }
 		public bool CompareTag(string tag) { return tagName == tag; }
 
-		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy
 		{
 			get { return selfActive && ((object)t.parentT == null || t.parentT.go.activeInHierarchy); }

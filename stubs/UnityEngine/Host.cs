@@ -108,7 +108,6 @@ namespace UnityEngine
 		public static void MouseButton(int button, bool down) { Input.Queue("mouse " + button, !down); }
 		// Unity screen coordinates: pixels from the bottom-left corner.
 		public static void MouseAt(float x, float y) { Input.mouse = new Vector3(x, y, 0f); }
-		public static void Seed(int seed) { Random.seed = seed; }
 		public static void SetScreen(int w, int h) { Screen.w = w; Screen.h = h; }
 
 		public static T Find<T>() where T : Object { return Object.FindObjectOfType(typeof(T)) as T; }

@@ -8,9 +8,6 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
-		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Begin(this, routine, null); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Coroutine.Begin(this, routine, null); }
@@ -31,11 +28,6 @@ namespace UnityEngine
 			foreach (Coroutine c in EngineWorld.coroutines.ToArray())
 				if (ReferenceEquals(c.owner, this) && c.name == methodName) c.Kill();
 		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in EngineWorld.coroutines.ToArray())
-				if (ReferenceEquals(c.owner, this)) c.Kill();
-		}
 
 		public void Invoke(string methodName, float time) { EngineWorld.invokes.Add(new EngineWorld.Invocation { owner = this, name = methodName, due = Time.now + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -44,8 +36,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { EngineWorld.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
 		public void CancelInvoke(string methodName) { EngineWorld.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.name == methodName); }
-		public bool IsInvoking() { return EngineWorld.invokes.Exists(i => ReferenceEquals(i.owner, this)); }
-		public bool IsInvoking(string methodName) { return EngineWorld.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.name == methodName); }
 	}
 
 	public class YieldInstruction { }

@@ -24,8 +24,6 @@ namespace UnityScript.Lang
 
 		public void Add(object value) { InnerList.Add(value); }
 
-		public int Push(object value) { InnerList.Add(value); return Count; }
-
 		public void Remove(object value) { InnerList.Remove(value); }
 
 		// A typed builtin array of the elements (e.g. (DataRecord[]) a.ToBuiltin(typeof(DataRecord))).

@@ -47,32 +47,20 @@ namespace UnityEngine
 		public GUIStyle label = new GUIStyle { name = "label" };
 		public GUIStyle textField = new GUIStyle { name = "textfield" };
 		public GUIStyle textArea = new GUIStyle { name = "textarea" };
-		public GUIStyle toggle = new GUIStyle { name = "toggle" };
 		public GUIStyle window = new GUIStyle { name = "window" };
 		public GUIStyle horizontalSlider = new GUIStyle { name = "horizontalslider" };
-		public GUIStyle horizontalSliderThumb = new GUIStyle { name = "horizontalsliderthumb" };
-		public GUIStyle verticalSlider = new GUIStyle { name = "verticalslider" };
-		public GUIStyle verticalSliderThumb = new GUIStyle { name = "verticalsliderthumb" };
-		public GUIStyle horizontalScrollbar = new GUIStyle { name = "horizontalscrollbar" };
-		public GUIStyle verticalScrollbar = new GUIStyle { name = "verticalscrollbar" };
-		public GUIStyle scrollView = new GUIStyle { name = "scrollview" };
-		public GUIStyle[] customStyles = new GUIStyle[0];
 
 		internal static GUISkin CreateDefault() { return new GUISkin { name = "GameSkin" }; }
 
 		GUIStyle[] Builtin()
 		{
-			return new[] { box, button, label, textField, textArea, toggle, window, horizontalSlider, horizontalSliderThumb,
-				verticalSlider, verticalSliderThumb, horizontalScrollbar, verticalScrollbar, scrollView };
+			return new[] { box, button, label, textField, textArea, window, horizontalSlider };
 		}
 
 		public GUIStyle FindStyle(string styleName)
 		{
 			foreach (GUIStyle s in Builtin())
 				if (s != null && string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase)) return s;
-			if (customStyles != null)
-				foreach (GUIStyle s in customStyles)
-					if (s != null && string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase)) return s;
 			return null;
 		}
 

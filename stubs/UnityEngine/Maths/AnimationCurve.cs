@@ -37,7 +37,6 @@ namespace UnityEngine
 		public int length { get { return list.Count; } }
 		public Keyframe this[int index] { get { return list[index]; } }
 
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 		public int AddKey(Keyframe key)
 		{
 			int i = 0;

@@ -61,27 +61,6 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
 
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			Vector3 v = MultiplyPoint3x4(p);
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			return w == 0f ? v : v / w;
-		}
-		public Vector3 MultiplyPoint3x4(Vector3 p)
-		{
-			return new Vector3(
-				m00 * p.x + m01 * p.y + m02 * p.z + m03,
-				m10 * p.x + m11 * p.y + m12 * p.z + m13,
-				m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
 		public static Matrix4x4 Scale(Vector3 s)
 		{
 			Matrix4x4 m = new Matrix4x4();
@@ -101,8 +80,6 @@ namespace UnityEngine
 			m.m30 = 0f; m.m31 = 0f; m.m32 = 0f; m.m33 = 1f;
 			return m;
 		}
-
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
 
 		public Matrix4x4 inverse { get { return Invert(this); } }
 

@@ -25,6 +25,6 @@ namespace UnityEngine
 	public struct BoneWeight
 	{
 		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
-		public float weight0, weight1, weight2, weight3;
+		public float weight0;
 	}
 }

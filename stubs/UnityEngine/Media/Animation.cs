@@ -1,5 +1,5 @@
 // Stand-in for Unity's legacy Animation (UnityEngine): named states with time, speed, weight and wrap mode,
-// Play/CrossFade/Blend/Stop, time advanced each frame; nothing is posed.
+// Play/CrossFade/Stop, time advanced each frame; nothing is posed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
-		public float frameRate = 30f;
 		public WrapMode wrapMode;
 
 		public AnimationClip() { name = ""; }
@@ -35,11 +34,6 @@ namespace UnityEngine
 		internal bool stopWhenFaded;
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 
 		internal void Halt() { enabled = false; time = 0f; weight = 0f; fadeRate = 0f; stopWhenFaded = false; }
 
@@ -61,7 +55,6 @@ namespace UnityEngine
 		bool started;
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public bool animatePhysics;
 
 		public WrapMode wrapMode
 		{
@@ -133,16 +126,6 @@ namespace UnityEngine
 				if (s != target && s.enabled && (mode == PlayMode.StopAll || s.layer == target.layer)) s.FadeTo(0f, fadeLength, true);
 			target.enabled = true;
 			target.FadeTo(1f, fadeLength, false);
-		}
-
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState target = Find(animation);
-			if (target == null) return;
-			target.enabled = true;
-			target.FadeTo(targetWeight, fadeLength, false);
 		}
 
 		public void Stop() { foreach (AnimationState s in states) s.Halt(); }

@@ -18,9 +18,8 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		bool playing, paused, started;
+		bool playing, started;
 		float position;
 
 		public bool isPlaying { get { return playing; } }
@@ -40,20 +39,12 @@ namespace UnityEngine
 		{
 			started = true;
 			if (clip == null) return;
-			if (!paused) position = 0f;
-			paused = false;
+			position = 0f;
 			playing = true;
 			Played(clip);
 		}
 
-		public void Stop() { started = true; playing = false; paused = false; position = 0f; }
-
-		public void Pause()
-		{
-			if (!playing) return;
-			playing = false;
-			paused = true;
-		}
+		public void Stop() { started = true; playing = false; position = 0f; }
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 		public void PlayOneShot(AudioClip clip, float volumeScale)
@@ -67,7 +58,7 @@ namespace UnityEngine
 
 		protected internal override void EngineCloned(Component original)
 		{
-			started = playing = paused = false;
+			started = playing = false;
 			position = 0f;
 		}
 

@@ -12,11 +12,7 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
-		public int cullingMask = -1;
-		public bool orthographic;
-		public float orthographicSize = 5f;
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0, 0, 1, 1);
@@ -42,9 +38,8 @@ namespace UnityEngine
 
 		public void CopyFrom(Camera other)
 		{
-			fieldOfView = other.fieldOfView; nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane;
-			depth = other.depth; cullingMask = other.cullingMask; orthographic = other.orthographic;
-			orthographicSize = other.orthographicSize; backgroundColor = other.backgroundColor;
+			fieldOfView = other.fieldOfView; nearClipPlane = other.nearClipPlane;
+			depth = other.depth; backgroundColor = other.backgroundColor;
 			clearFlags = other.clearFlags; rect = other.rect; targetTexture = other.targetTexture;
 			transform.position = other.transform.position;
 			transform.rotation = other.transform.rotation;

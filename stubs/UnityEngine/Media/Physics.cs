@@ -47,8 +47,6 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object
 	{
-		public float dynamicFriction = 0.6f;
-		public float staticFriction = 0.6f;
 		public float bounciness;
 		public PhysicMaterial() { name = ""; }
 		public PhysicMaterial(string name) { this.name = name; }
@@ -120,17 +118,6 @@ namespace UnityEngine
 			c = center;
 			float d = radius * 2f, l = Mathf.Max(height, d);
 			s = new Vector3(direction == 0 ? l : d, direction == 1 ? l : d, direction == 2 ? l : d);
-		}
-	}
-
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex;
-		protected override void LocalBox(out Vector3 c, out Vector3 s)
-		{
-			if (sharedMesh == null) { c = Vector3.zero; s = Vector3.zero; return; }
-			c = sharedMesh.bounds.center; s = sharedMesh.bounds.size;
 		}
 	}
 

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		internal Shader(string name) { this.name = name; }
 
-		public bool isSupported { get { return true; } }
-
 		// Every shader name is known here (there are no shader assets); the same name gives the same Shader.
 		public static Shader Find(string name)
 		{
@@ -71,10 +69,6 @@ namespace UnityEngine
 		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
 		public void SetVector(string propertyName, Vector4 vector) { props[propertyName] = vector; }
 		public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
-		public bool HasProperty(string propertyName)
-		{
-			return props.ContainsKey(propertyName) || propertyName == "_Color" || propertyName == "_MainTex";
-		}
 
 		public int passCount { get { return 1; } }
 		public bool SetPass(int pass) { return pass >= 0 && pass < passCount; }
@@ -90,12 +84,6 @@ namespace UnityEngine
 		{
 			get { return shared.Length > 0 ? shared[0] : null; }
 			set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; instanced = false; }
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])shared.Clone(); }
-			set { shared = value != null ? (Material[])value.Clone() : new Material[0]; instanced = false; }
 		}
 
 		// As in Unity, the first use of material/materials gives this renderer its own copies.

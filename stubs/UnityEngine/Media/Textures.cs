@@ -121,8 +121,7 @@ namespace UnityEngine
 		public int depth;
 		public RenderTextureFormat format;
 		public bool isPowerOfTwo;
-		public bool useMipMap;
-		bool created, temporary;
+		bool temporary;
 
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
@@ -138,10 +137,6 @@ namespace UnityEngine
 			get { return activeTexture; }
 			set { activeTexture = value; }
 		}
-
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public bool IsCreated() { return created; }
 
 		// Binds this texture to a global shader texture name (kept in Shader's globals).
 		public void SetGlobalShaderProperty(string propertyName) { Shader.SetGlobalTexture(propertyName, this); }
@@ -162,7 +157,6 @@ namespace UnityEngine
 			RenderTexture rt = new RenderTexture(width, height, depthBuffer, format);
 			rt.temporary = true;
 			rt.name = "TempBuffer";
-			rt.Create();
 			return rt;
 		}
 
