@@ -1,6 +1,6 @@
 // The start: plays Unity's part. Loads level 0 (Scenes builds the levels), runs frames in real time
-// (or as fast as asked with --fast; --debug sets the Global object's debug), prints the screen when it changes and the new log lines (log and
-// sounds), and reads commands from standard input, one a line.
+// (or as fast as asked with --fast; --debug sets the Global object's debug), prints the screen when it
+// changes and the new log lines (log and sounds), and reads commands from standard input, one a line.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
