@@ -68,7 +68,7 @@ public class EvvivanAchievements : MonoBehaviour
 					}
 				}
 			}
-		else
+		else if (!status.Contains(id) || (int) status[id] == 0)
 			{
 			status[id]			= 1;
 			StartCoroutine( ShowAchievement( id, 0, "achievement", "offline version" ) );

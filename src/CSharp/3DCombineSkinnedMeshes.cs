@@ -36,6 +36,7 @@ public class CombineSkinnedMeshes : MonoBehaviour
 			Matrix4x4[] matrix4x4Array = newMesh.bindposes;
 			Matrix4x4[] matrix4x4Array1 = newMesh.bindposes;
 			matrix4x4Array[RuntimeServices.NormalizeArrayIndex(matrix4x4Array, checked(i + ((Array)baseMesh.bindposes).Length))] = matrix4x4Array1[RuntimeServices.NormalizeArrayIndex(matrix4x4Array1, checked(i + ((Array)baseMesh.bindposes).Length))] * transform.root.localToWorldMatrix;
+			newMesh.bindposes = matrix4x4Array;
 		}
 		baseSMR.bones = ArrayHelpers.Concat(baseSMR.bones, addSMR.bones);
 		baseSMR.sharedMesh = newMesh;

@@ -33,6 +33,8 @@ public class MimicTransform : MonoBehaviour
 
 	private Transform transformC;
 
+	private Vector3 appliedOffset;
+
 	public MimicTransform()
 	{
 		mimicPosition = true;
@@ -72,6 +74,7 @@ public class MimicTransform : MonoBehaviour
 		}
 		else
 		{
+			transform.position -= appliedOffset;
 			if (mimicPositionX)
 			{
 				float single = mimicTransform.position.x;
@@ -94,6 +97,7 @@ public class MimicTransform : MonoBehaviour
 				transform.position = vector32;
 			}
 		}
-		transform.position += mimicTransform.rotation * localPositionOffset + worldPositionOffset;
+		appliedOffset = mimicTransform.rotation * localPositionOffset + worldPositionOffset;
+		transform.position += appliedOffset;
 	}
 }

@@ -65,7 +65,7 @@ public class Orbiter : MonoBehaviour
 			return;
 		}
 		Quaternion quaternion = transformC.rotation;
-		target.RotateAround(transformC.position, axis, speed * Time.deltaTime);
+		transformC.RotateAround(target.position, axis, speed * Time.deltaTime);
 		if (preserveOrientation)
 		{
 			transformC.rotation = quaternion;

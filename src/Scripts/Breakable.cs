@@ -69,9 +69,9 @@ public class Breakable : MonoBehaviour
 
 
 			// We gotta do this because we need to instantiate a far away object with a rigidbody. Unity is funny at that.
-			broken.transform.DetachChildren();	// Gets the boxes apart. We have the reference to all its components
-
 			Component[] rigidbodies = broken.GetComponentsInChildren(typeof(Rigidbody));	// But since they're far away we can't assign them directly
+
+			broken.transform.DetachChildren();	// Gets the boxes apart. We have the reference to all its components
 			foreach (Rigidbody rb in rigidbodies)											// we need to assign their velocity post instantiation
 				rb.velocity = relativeVelocity;
 		}

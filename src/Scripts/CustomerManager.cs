@@ -91,14 +91,15 @@ public class CustomerManager : MonoBehaviour
 
 	public void SpawnCustomer()
 	{
-		totalCustomers += 1;
-
-		Transform spawn = GameObject.FindGameObjectWithTag("Customer Spawn").transform;
-		if (!spawn) {
+		GameObject spawnObject = GameObject.FindGameObjectWithTag("Customer Spawn");
+		if (!spawnObject) {
 		
 			Debug.LogError("No Customer Spawn object found!");
 			return;
 		}
+		Transform spawn = spawnObject.transform;
+
+		totalCustomers += 1;
 
 		BaseCustomer customer = (BaseCustomer) Instantiate(prefabCustomers[UnityEngine.Random.Range(0, prefabCustomers.Length)], spawn.position, spawn.rotation);
 

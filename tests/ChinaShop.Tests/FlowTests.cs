@@ -201,8 +201,13 @@ public class FlowTests
 		State.day = 5;                                     // the last day of the week
 		World.Click("Play (Upgrades)");
 		PlayOutDay();
-		World.Click("summary_continue");
+		Host.Run(0.6f);
+		World.Click("summary_continue");                   // while the summary still fades in
+		Host.Frame();
+		World.Click("summary_continue");                   // a second click: no second week
 		World.Until(() => World.Shows("leaderboard_name_me") && World.Shows("You're playing as a guest"), 10);
+		World.Until(() => Host.Find<GUIDaySummary>() == null, 3);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(GUIWeekSummary)));
 		int total = ScoreKeeper.instance.scoresGame.total;
 		Assert.True(World.Shows("\"Expenses\" [style summary_redgrouptext]") && World.Shows("\"" + Helpers.FormatMoney(total) + "\" [style summary_profitcost]"));   // the loan counts
 		Assert.True(World.Shows("Today") && World.Shows("All Time"));

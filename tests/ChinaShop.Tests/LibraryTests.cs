@@ -125,6 +125,8 @@ public class LibraryTests
 		orbiter.target = moon;
 		MimicTransform mimic = Add<MimicTransform>(Obj("Mimic", Vector3.zero));
 		mimic.mimicTransform = target;
+		mimic.mimicPosition = false;
+		mimic.mimicPositionX = mimic.mimicPositionZ = true;   // y keeps its own value: the offset once, not once a frame
 		mimic.localPositionOffset = new Vector3(0, 1, 0);
 		MimicTransformLagged lagged = Add<MimicTransformLagged>(Obj("Lagged", Vector3.zero));
 		lagged.mimicTransform = target;
@@ -139,8 +141,9 @@ public class LibraryTests
 		Near(new Vector3(0, 0, -10), new Vector3(flat.x, 0, flat.z));
 		Assert.True(follow.transform.position.y > 0 && follow.transform.position.y < 5);   // climbing to height 5
 		Near((target.position - look.transform.position).normalized, look.transform.forward);
+		Assert.Equal(new Vector3(2, 0, 3), moon.position);
 		Assert.Equal(2f, (moon.position - orbiter.transform.position).magnitude, 2);
-		Assert.True(moon.position.z < 3 - 0.2f);   // about 10 degrees a second around the pivot's up
+		Assert.True(orbiter.transform.position.z > 3 + 0.2f);   // about 10 degrees a second around the moon's up
 		Near(target.position + new Vector3(0, 1, 0), mimic.transform.position);
 		float lag = lagged.transform.position.magnitude;
 		Assert.True(lag > 0.5f && lag < target.position.magnitude - 0.5f);
@@ -180,7 +183,7 @@ public class LibraryTests
 		GameObject second = Obj("Output Camera", Vector3.zero);
 		second.SetActive(false);
 		Add<Camera>(second);
-		RenderTexture output = new RenderTexture(64, 64, 0);
+		RenderTexture output = new RenderTexture(1000, 64, 0);   // one side already right
 		Add<OutputToRenderTexture>(second).output = output;
 		second.SetActive(true);
 		Assert.Equal(1000, output.width);
@@ -202,7 +205,7 @@ public class LibraryTests
 	public void Job25_MeshCombining()
 	{
 		World.ToShopDay();
-		GameObject body = Obj("Skinned Body", Vector3.zero);
+		GameObject body = Obj("Skinned Body", new Vector3(0, 0, 5));
 		SkinnedMeshRenderer[] parts = new SkinnedMeshRenderer[2];
 		for (int i = 0; i < 2; i++)
 		{
@@ -216,7 +219,7 @@ public class LibraryTests
 			w.boneIndex0 = i == 0 ? 1 : 0;
 			w.weight0 = 1;
 			m.boneWeights = new BoneWeight[] { w, w, w };
-			m.bindposes = new Matrix4x4[i + 1];
+			m.bindposes = Enumerable.Repeat(Matrix4x4.identity, i + 1).ToArray();
 			parts[i].sharedMesh = m;
 			parts[i].bones = new Transform[i + 1];
 			for (int b = 0; b <= i; b++)
@@ -231,7 +234,7 @@ public class LibraryTests
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, merged.triangles);
 		Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, merged.boneWeights.Select(w => w.boneIndex0).ToArray());   // the second part's bone 0 is now 1
 		Assert.Equal(bones, parts[0].bones);
-		Assert.Equal(3, merged.bindposes.Length);
+		Assert.Equal(new[] { 0f, 5f, 5f }, merged.bindposes.Select(b => b.m23));   // the added bindposes moved by the root
 		Assert.True(parts[1] == null);
 		Assert.Equal(SkinQuality.Bone2, parts[0].quality);
 	}

@@ -128,6 +128,9 @@ public class PortalTests
 		Assert.Equal("1\n-1 ok", Evvivan.TextFlip(Evvivan.TextFlip("1\n-1 ok")));
 		string email, name = NewAccount(out email);
 		World.ToLogin();
+		EvvivanForm flags = Evvivan.GetForm();
+		flags.AddField("remember", true);                   // a bool field goes out flipped as 1
+		Assert.Contains("remember=m", System.Text.Encoding.UTF8.GetString(flags.GetForm().data));
 		World.Click("Create Account");
 		Assert.True(World.Shows("Window \"Create Account:\""));
 		Fill("fresh" + email, "Fresh" + name, "one", "two");

@@ -161,6 +161,11 @@ public class ShopDayTests
 		GameMusic music = Host.Find<GameMusic>();
 		Host.Run(1);
 		Assert.True(music.peaceful.volume > music.rageful.volume && lights.calmLight.intensity > lights.rageLight.intensity);
+		Mash(() => RageManager.instance.minotaurRage > 0.55f, 30, Keys);
+		World.Until(() => RageManager.instance.minotaurRage < 0.5f, 20);
+		Host.Run(4.5f);                                     // calm with no security called: nothing left, nothing survived
+		Assert.False(World.Shows("Security"));
+		Assert.Equal(0, Record("Survived Security Encounters"));
 		Mash(() => RageManager.instance.minotaurRage > 0.7f, 30, Keys);
 		Assert.True(music.rageful.volume > music.peaceful.volume && lights.rageLight.intensity > lights.calmLight.intensity);   // light and music follow rage (job 18)
 		Smash(Item("Vase"));
@@ -229,6 +234,11 @@ public class ShopDayTests
 		Assert.Equal(25000 - 150, Game.instance.state.total);
 		foreach (EnumRecordScope scope in new[] { EnumRecordScope.Level, EnumRecordScope.Game, EnumRecordScope.Global })
 			Assert.Equal(2, Record("Items Broken", scope));
+		RecordKeeper.instance.Get("Security Survival").lowIsBetter = true;   // a best that is the lowest, from nothing yet
+		Assert.Equal(3, RecordKeeper.instance.Save("Security Survival", 40));
+		Assert.Equal(0, RecordKeeper.instance.Save("Security Survival", 50));
+		Assert.Equal(3, RecordKeeper.instance.Save("Security Survival", 30));
+		Assert.Equal(30f, Record("Security Survival", EnumRecordScope.Global));
 
 		World.Until(() => Host.Find<GUIDaySummary>() != null, 150);
 		Assert.Equal(-1000, Points("bonus"));   // nothing sold; things broken, so no "Steady Hands"

@@ -84,7 +84,8 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	
 	public	void _MinotaurDied(MessageMinotaurDied msg)
 	{
-		StartCoroutine_Auto(LeaveAngry());
+		if (!leaving)
+			StartCoroutine_Auto(LeaveAngry());
 	}
 	
 	public	void _ItemDelivered(MessageItemDelivered msg)

@@ -22,6 +22,7 @@ public class GUIDaySummary : MonoBehaviour {
     float colorLerp;
     Hashtable notes = new Hashtable();
     float fade;
+    bool continued;
     Texture2D overlayShade;
     string paragraph;
     
@@ -78,13 +79,13 @@ public class GUIDaySummary : MonoBehaviour {
     }
 	
     public IEnumerator FadeIn() {
-	while(fade < 1)
+	while(fade < 1 && !continued) // continuing fades out from here
 	{
 		fade += Time.deltaTime / 1.2f;
 		yield return null;
 	}
 	
-	fade = 1;
+	if(!continued) fade = 1;
 	
 	int sell = ScoreKeeper.instance.scoresLevel.GetScoreForType("sell");
 	int cut = ScoreKeeper.instance.scoresLevel.GetScoreForType("insurance");
@@ -213,8 +214,9 @@ public class GUIDaySummary : MonoBehaviour {
 	GUILayout.FlexibleSpace();
 	GUILayout.BeginHorizontal();
 	GUILayout.FlexibleSpace();
-	if(GUILayout.Button(string.Empty, "summary_continue"))
+	if(GUILayout.Button(string.Empty, "summary_continue") && !continued)
 	{
+		continued = true;
 		StartCoroutine(FadeOut());
 		Game.instance.SendMessage("Game_DayContinue");
 	}
@@ -226,7 +228,7 @@ public class GUIDaySummary : MonoBehaviour {
 	if(tooltipBuffer != string.Empty)
 	{
 	    float x = (Input.mousePosition.x/Screen.width)*800;
-	    float y = ((Screen.height-Input.mousePosition.y)/Screen.height)*600;
+	    float y = ((Screen.height-Input.mousePosition.y)/Screen.width)*800;
 	    GUI.Label(new Rect(x-150, y-30, 300, 25), GUI.tooltip, "box");	
 	}
     }

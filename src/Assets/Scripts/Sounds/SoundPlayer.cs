@@ -43,6 +43,7 @@ public class SoundPlayer : MonoBehaviour {
 		if(!sound.CanBePlayed()) yield break;
 		if(numberPlaying >= maxSoundsPlaying) yield break;
 		AudioClip clip = sound.GetClip();
+		if(clip == null) yield break;
 		sound.BeginPlay();
 		numberPlaying += 1;
 		if(source) source.PlayOneShot(clip, volume);

@@ -29,9 +29,10 @@ public class MenuSoundManager : MonoBehaviour{
 	
 	public IEnumerator TitleButtonSound(){
 	  if(titleButtonGate < 1){
-		  audioC.PlayOneShot(titleButton[Random.Range(0, titleButton.Length)]);
+		  AudioClip clip = titleButton[Random.Range(0, titleButton.Length)];
+		  audioC.PlayOneShot(clip);
 		  titleButtonGate += 1;
-		  yield return new WaitForSeconds(titleButton.Length);
+		  yield return new WaitForSeconds(clip.length);
 		  titleButtonGate -= 1;
 	  }
 	}//end TitleButtonSound

@@ -45,7 +45,7 @@ public class MusicManager : MonoBehaviour {
 		}
 		
 		audioC.Stop();
-		audioC.volume = 1.0f;
+		audioC.volume = tempVol;
 	}
 	
 	public IEnumerator PlayMenuMusic(){

@@ -68,6 +68,9 @@ public class SecurityManager : MonoBehaviour {
 	//handle positive reset
 	public IEnumerator _MinotaurBecameCalm(MessageMinotaurBecameCalm msg)
 	{
+		if (!isTriggered) //security was never called, or has left already
+			yield break;
+		
 		ScoreManager.instance.TextPopup("Security Left");
 		yield return new WaitForSeconds(1.0f);
 		

@@ -86,7 +86,7 @@ public class RecordKeeper : MonoBehaviour {
 		int r = 0;
 		if(record.lowIsBetter) {
 			for(int i = 0; i < record.values.Length; i++) {
-				if(value < record.values[i]) {
+				if(value < record.values[i] || record.values[i] == 0) {
 					record.values[i] = value;
 					r = i+1;
 				}

@@ -30,7 +30,7 @@ public class MoveBristle : BaseMove {
 			percent += Time.deltaTime/0.3f;
 		}
 		
-		SetPercent(0.2f);
+		SetPercent(0);
 	}
 	
 	public void SetPercent ( float percent ) {

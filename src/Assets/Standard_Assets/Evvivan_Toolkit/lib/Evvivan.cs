@@ -79,7 +79,7 @@ public class EvvivanForm
       payload += variables[k];
       if (Evvivan.encrypt)
       {
-        form.AddField(k, Evvivan.TextFlip(((string)(variables[k]))));
+        form.AddField(k, Evvivan.TextFlip(Helpers.GenericToString(variables[k])));
       }
       else
       {
@@ -188,7 +188,7 @@ public class EvvivanForm
   public string Error()
   {
     string msg = GetLine(1);
-    if (msg != null)
+    if (!string.IsNullOrEmpty(msg))
       return msg;
     return "Generic error.";
   }

@@ -81,6 +81,11 @@ public class SceneAnimatic : MonoBehaviour
 	
 	public void ShowEnd()
 	{
+		if ( isDone )
+		{
+			return;
+		}
+		
 		foreach ( UnityEngine.GameObject o in activeSlides )
 		{
 			UnityEngine.Object.Destroy(o);
