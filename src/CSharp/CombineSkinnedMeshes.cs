@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
-using Array = System.Array;
 
 [Serializable]
 public class CombineSkinnedMeshes : MonoBehaviour
@@ -27,15 +26,15 @@ public class CombineSkinnedMeshes : MonoBehaviour
 		newMesh.tangents = ArrayHelpers.Concat(baseMesh.tangents, addMesh.tangents);
 		newMesh.uv = ArrayHelpers.Concat(baseMesh.uv, addMesh.uv);
 		newMesh.uv2 = ArrayHelpers.Concat(baseMesh.uv2, addMesh.uv2);
-		newMesh.triangles = ArrayHelpers.ConcatTriangles(baseMesh.triangles, ((Array)baseMesh.vertices).Length, addMesh.triangles);
-		newMesh.boneWeights = ArrayHelpers.ConcatBoneWeights(baseMesh.boneWeights, ((Array)baseSMR.bones).Length, addMesh.boneWeights);
+		newMesh.triangles = ArrayHelpers.ConcatTriangles(baseMesh.triangles, baseMesh.vertices.Length, addMesh.triangles);
+		newMesh.boneWeights = ArrayHelpers.ConcatBoneWeights(baseMesh.boneWeights, baseSMR.bones.Length, addMesh.boneWeights);
 		newMesh.bindposes = ArrayHelpers.Concat(baseMesh.bindposes, addMesh.bindposes);
-		int length = ((Array)addMesh.bindposes).Length;
+		int length = addMesh.bindposes.Length;
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
 			Matrix4x4[] matrix4x4Array = newMesh.bindposes;
 			Matrix4x4[] matrix4x4Array1 = newMesh.bindposes;
-			matrix4x4Array[RuntimeServices.NormalizeArrayIndex(matrix4x4Array, checked(i + ((Array)baseMesh.bindposes).Length))] = matrix4x4Array1[RuntimeServices.NormalizeArrayIndex(matrix4x4Array1, checked(i + ((Array)baseMesh.bindposes).Length))] * transform.root.localToWorldMatrix;
+			matrix4x4Array[RuntimeServices.NormalizeArrayIndex(matrix4x4Array, checked(i + baseMesh.bindposes.Length))] = matrix4x4Array1[RuntimeServices.NormalizeArrayIndex(matrix4x4Array1, checked(i + baseMesh.bindposes.Length))] * transform.root.localToWorldMatrix;
 			newMesh.bindposes = matrix4x4Array;
 		}
 		baseSMR.bones = ArrayHelpers.Concat(baseSMR.bones, addSMR.bones);
@@ -45,8 +44,8 @@ public class CombineSkinnedMeshes : MonoBehaviour
 
 	public virtual void Start()
 	{
-		skinnedMeshRenderers = new SkinnedMeshRenderer[((Transform)transform).childCount];
-		skinnedMeshes = new Mesh[((Transform)transform).childCount];
+		skinnedMeshRenderers = new SkinnedMeshRenderer[transform.childCount];
+		skinnedMeshes = new Mesh[transform.childCount];
 		int num = 0;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
 		while (enumerator.MoveNext())

@@ -15,6 +15,6 @@ public class SimpleMovement : MonoBehaviour
 
 	public virtual void Update()
 	{
-		transform.Translate(Input.GetAxis("Horizontal") * Time.deltaTime * speed, (float)0, Input.GetAxis("Vertical") * Time.deltaTime * speed);
+		transform.Translate(Input.GetAxis("Horizontal") * Time.deltaTime * speed, 0, Input.GetAxis("Vertical") * Time.deltaTime * speed);
 	}
 }

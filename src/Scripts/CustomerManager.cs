@@ -74,7 +74,7 @@ public class CustomerManager : MonoBehaviour
 					SpawnCustomer();
 				else {
 
-					float need = Random.Range(0.2f * -1, 0.2f);
+					float need = Random.Range(-0.2f, 0.2f);
 					if (china < need)
 						return;
 
@@ -130,7 +130,7 @@ public class CustomerManager : MonoBehaviour
 		}
 
 		int roll = Random.Range(0, activeLocations.length);
-		CounterLocation location = (CounterLocation) activeLocations[roll] as CounterLocation;
+		CounterLocation location = (CounterLocation) activeLocations[roll];
 
 		activeLocations.RemoveAt(roll);
 		

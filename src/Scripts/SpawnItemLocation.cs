@@ -14,7 +14,7 @@ public class SpawnItemLocation : MonoBehaviour
 		// Pick item from table
 
 		GameObject prefab = spawnPrefabs[Random.Range(0, spawnPrefabs.Length)];
-		bool roll = Random.Range(1f * -1, 1.1f) < percent;
+		bool roll = Random.Range(-1f, 1.1f) < percent;
 
 		if (percent == 0)
 			roll = true;

@@ -6,77 +6,77 @@ using System.Collections;
 public class BaseCustomer : UnityEngine.MonoBehaviour 
 {
 	public string customerName = "Customer";
-	public CounterLocation location = (CounterLocation)null;
-	public Purchasable desired = (Purchasable)null;
-	public bool leaving = (bool)false;
-	private CustomerBalloon balloon = (CustomerBalloon)null;
-	public float hearts = (float)1f;
-	public float timeItemWait = (float)45f;
+	public CounterLocation location = null;
+	public Purchasable desired = null;
+	public bool leaving = false;
+	private CustomerBalloon balloon = null;
+	public float hearts = 1f;
+	public float timeItemWait = 45f;
 	[UnityEngine.HideInInspector]
-	public int itemsBrokenDuringRequest = (int)0;
+	public int itemsBrokenDuringRequest = 0;
 	[UnityEngine.HideInInspector]
-	public int itemsBrokenDuringVisit = (int)0;
+	public int itemsBrokenDuringVisit = 0;
 	[UnityEngine.HideInInspector]
 	public int itemsPurchased = 0;
-	public float moveSpeed = (float)1.5f;
+	public float moveSpeed = 1.5f;
 	
 	public	System.Collections.IEnumerator	Start()
 	{
 		float talkUpgrade;
-		talkUpgrade = (float)Game.instance.state.upgrades.GetPercentByIndex((int)4);
-		timeItemWait = timeItemWait + (float)10f * talkUpgrade;
+		talkUpgrade = Game.instance.state.upgrades.GetPercentByIndex(4);
+		timeItemWait = timeItemWait + 10f * talkUpgrade;
 		animation["walk"].speed = moveSpeed;
-		moveSpeed *= (float)0.88f;
+		moveSpeed *= 0.88f;
 		animation["talking"].wrapMode = UnityEngine.WrapMode.Once;
 		animation["angryGesture"].wrapMode = UnityEngine.WrapMode.Once;
-		Messenger.instance.Listen("item", (UnityEngine.Component)this);
-		Messenger.instance.Listen("minotaur", (UnityEngine.Component)this);
-		yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)1f);
+		Messenger.instance.Listen("item", this);
+		Messenger.instance.Listen("minotaur", this);
+		yield return new UnityEngine.WaitForSeconds(1f);
 		new MessageCustomerAction(this, "Enter");
 		RecordKeeper.instance.AddTo("Customers Served");
-		yield return (UnityEngine.YieldInstruction)StartCoroutine_Auto(WalkToCounter());
+		yield return StartCoroutine_Auto(WalkToCounter());
 		if (ItemManager.instance.CountPurchasable() == 0) {
 			StartCoroutine_Auto(LeaveAngry());
 			yield break;
 		}
 		else {
-			balloon = (CustomerBalloon)UnityEngine.Object.Instantiate((UnityEngine.Object)PrefabsChinaShop.instance.customerBallon);
-			balloon.customer = (BaseCustomer)this;
-			balloon.transform.parent = (UnityEngine.Transform)transform;
-			yield return (UnityEngine.YieldInstruction)StartCoroutine_Auto(AskForItem());
+			balloon = (CustomerBalloon)UnityEngine.Object.Instantiate(PrefabsChinaShop.instance.customerBallon);
+			balloon.customer = this;
+			balloon.transform.parent = transform;
+			yield return StartCoroutine_Auto(AskForItem());
 			StartCoroutine_Auto(MonitorHearts());
-			animation.CrossFade((string)"talking", (float)0.5f);
-			yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)animation["talking"].length);
+			animation.CrossFade("talking", 0.5f);
+			yield return new UnityEngine.WaitForSeconds(animation["talking"].length);
 		}
-		animation.CrossFade((string)"idle");
+		animation.CrossFade("idle");
 	}
 	
 	public	System.Collections.IEnumerator	AskForItem()
 	{
-		hearts = (float)1f;
-		yield return (UnityEngine.Coroutine)StartCoroutine_Auto(SelectItem());
+		hearts = 1f;
+		yield return StartCoroutine_Auto(SelectItem());
 	}
 	
 	public	System.Collections.IEnumerator	MonitorHearts()
 	{
 		while (!leaving) {
-			if (hearts < (float)0.5f) {
-				animation.CrossFade((string)"angryIdle", (float)1f);
+			if (hearts < 0.5f) {
+				animation.CrossFade("angryIdle", 1f);
 			}
-			if (hearts < (float)0) {
+			if (hearts < 0) {
 				StartCoroutine_Auto(LeaveAngry());
 			}
-			yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds((float)0.1f);
+			yield return new UnityEngine.WaitForSeconds(0.1f);
 		}
 	}
 	
 	public	void _ItemBroken(MessageItemBroken msg)
 	{
-		hearts -= (float)0.02f;
+		hearts -= 0.02f;
 		itemsBrokenDuringRequest++;
 		itemsBrokenDuringVisit++;
-		if (((bool)msg.item.purchasable) && (msg.item.purchasable == (UnityEngine.Object)desired)) {
-			hearts = (float)0;
+		if (((bool)msg.item.purchasable) && (msg.item.purchasable == desired)) {
+			hearts = 0;
 			balloon.BreakItem();
 			StartCoroutine_Auto(LeaveAngry());
 		}
@@ -91,13 +91,13 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	public	void _ItemDelivered(MessageItemDelivered msg)
 	{
 		float purchaseOdds;
-		if (((bool)msg.item.purchasable) && (msg.item.purchasable == (UnityEngine.Object)desired)) {
+		if (((bool)msg.item.purchasable) && (msg.item.purchasable == desired)) {
 			balloon.ClearItem();
-			desired = (Purchasable)null;
+			desired = null;
 			msg.item.Destroy();
-			hearts = (float)1f;
-			purchaseOdds = (float)0.25f + (float)Game.instance.state.upgrades.GetPercentByIndex((int)4) * (float)0.65f + ((float)itemsPurchased * (float)(0.1f * (int)-1));
-			if (UnityEngine.Random.Range((float)0, (float)1) < purchaseOdds) {
+			hearts = 1f;
+			purchaseOdds = 0.25f + Game.instance.state.upgrades.GetPercentByIndex(4) * 0.65f + (itemsPurchased * -0.1f);
+			if (UnityEngine.Random.Range(0, (float)1) < purchaseOdds) {
 				StartCoroutine_Auto(AskForItem());
 			}
 			else {
@@ -108,8 +108,8 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	
 	public	void _ItemPickup(MessageItemPickup msg)
 	{
-		if (((bool)msg.item.purchasable) && (msg.item.purchasable == (UnityEngine.Object)desired)) {
-			hearts += (float)0.3f;
+		if (((bool)msg.item.purchasable) && (msg.item.purchasable == desired)) {
+			hearts += 0.3f;
 		}
 	}
 	
@@ -122,7 +122,7 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 		}
 		ClearItemSelection();
 		yield return StartCoroutine_Auto(WalkOutStore());
-		CustomerManager.instance.RemoveCustomer((BaseCustomer)this);
+		CustomerManager.instance.RemoveCustomer(this);
 }
 	
 	private	System.Collections.IEnumerator	WalkOutStore()
@@ -138,20 +138,20 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 		startLocation = transform.position;
 		exitLocation = exit.position;
 		startDirection = transform.rotation;
-		exitDirection = UnityEngine.Quaternion.LookRotation((UnityEngine.Vector3)(exitLocation - startLocation));
-		for (interpolate = (float)0; interpolate < (float)1; interpolate += (float)UnityEngine.Time.deltaTime * (float)1f * (float)moveSpeed) {
-			transform.rotation = UnityEngine.Quaternion.Slerp((UnityEngine.Quaternion)startDirection, (UnityEngine.Quaternion)exitDirection, (float)interpolate);
-			animation.CrossFade((string)"walk", (float)1f);
-			yield return (object)null;
+		exitDirection = UnityEngine.Quaternion.LookRotation(exitLocation - startLocation);
+		for (interpolate = 0; interpolate < 1; interpolate += UnityEngine.Time.deltaTime * 1f * moveSpeed) {
+			transform.rotation = UnityEngine.Quaternion.Slerp(startDirection, exitDirection, interpolate);
+			animation.CrossFade("walk", 1f);
+			yield return null;
 		}
-		transform.rotation = (UnityEngine.Quaternion)exitDirection;
-		overSeconds = (float)moveSpeed / (float)UnityEngine.Vector3.Distance((UnityEngine.Vector3)startLocation, (UnityEngine.Vector3)exitLocation);
-		for (interpolate = (float)0; interpolate < (float)1; interpolate += (float)UnityEngine.Time.deltaTime * (float)overSeconds) {
-			transform.position = UnityEngine.Vector3.Lerp((UnityEngine.Vector3)startLocation, (UnityEngine.Vector3)exitLocation, (float)interpolate);
-			animation.CrossFade((string)"walk");
-			yield return (object)null;
+		transform.rotation = exitDirection;
+		overSeconds = moveSpeed / UnityEngine.Vector3.Distance(startLocation, exitLocation);
+		for (interpolate = 0; interpolate < 1; interpolate += UnityEngine.Time.deltaTime * overSeconds) {
+			transform.position = UnityEngine.Vector3.Lerp(startLocation, exitLocation, interpolate);
+			animation.CrossFade("walk");
+			yield return null;
 		}
-		transform.position = (UnityEngine.Vector3)exitLocation;
+		transform.position = exitLocation;
 		animation.CrossFade("idle");
 }
 	
@@ -159,9 +159,9 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	{
 		leaving = true;
 		new MessageCustomerAction(this, "LeaveAngry");
-		animation.CrossFade((string)"angryGesture", (float)0.5f);
-		yield return new UnityEngine.WaitForSeconds((float)(animation["angryGesture"].length - 0.5f));
-		animation.CrossFade("idle", (float)0.5f);
+		animation.CrossFade("angryGesture", 0.5f);
+		yield return new UnityEngine.WaitForSeconds(animation["angryGesture"].length - 0.5f);
+		animation.CrossFade("idle", 0.5f);
 		StartCoroutine_Auto(Leave());
 }
 	
@@ -169,7 +169,7 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	{
 		leaving = true;
 		new MessageCustomerAction(this, "LeaveHappy");
-		yield return new UnityEngine.WaitForSeconds((float)1f);
+		yield return new UnityEngine.WaitForSeconds(1f);
 		StartCoroutine_Auto(Leave());
 }
 	
@@ -181,25 +181,25 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 		UnityEngine.Quaternion counterDirection;
 		float interpolate;
 		float overSeconds;
-		animation.CrossFade((string)"walk");
+		animation.CrossFade("walk");
 		startLocation = transform.position;
 		counterLocation = location.transform.position;
-		startDirection = UnityEngine.Quaternion.LookRotation((UnityEngine.Vector3)(counterLocation - startLocation));
+		startDirection = UnityEngine.Quaternion.LookRotation(counterLocation - startLocation);
 		counterDirection = location.transform.rotation;
-		transform.rotation = (UnityEngine.Quaternion)startDirection;
-		overSeconds = (float)moveSpeed / (float)UnityEngine.Vector3.Distance((UnityEngine.Vector3)startLocation, (UnityEngine.Vector3)counterLocation);
-		for (interpolate = (float)0; interpolate < (float)1; interpolate += (float)UnityEngine.Time.deltaTime * (float)overSeconds) {
-			transform.position = UnityEngine.Vector3.Lerp((UnityEngine.Vector3)startLocation, (UnityEngine.Vector3)counterLocation, (float)interpolate);
-			animation.CrossFade((string)"walk");
-			yield return (object)null;
+		transform.rotation = startDirection;
+		overSeconds = moveSpeed / UnityEngine.Vector3.Distance(startLocation, counterLocation);
+		for (interpolate = 0; interpolate < 1; interpolate += UnityEngine.Time.deltaTime * overSeconds) {
+			transform.position = UnityEngine.Vector3.Lerp(startLocation, counterLocation, interpolate);
+			animation.CrossFade("walk");
+			yield return null;
 		}
-		transform.position = (UnityEngine.Vector3)counterLocation;
-		for (interpolate = (float)0; interpolate < (float)1; interpolate += (float)UnityEngine.Time.deltaTime * (float)2f * (float)moveSpeed) {
-			transform.rotation = UnityEngine.Quaternion.Slerp((UnityEngine.Quaternion)startDirection, (UnityEngine.Quaternion)counterDirection, (float)interpolate);
-			animation.CrossFade("idle", (float)1f);
-			yield return (object)null;
+		transform.position = counterLocation;
+		for (interpolate = 0; interpolate < 1; interpolate += UnityEngine.Time.deltaTime * 2f * moveSpeed) {
+			transform.rotation = UnityEngine.Quaternion.Slerp(startDirection, counterDirection, interpolate);
+			animation.CrossFade("idle", 1f);
+			yield return null;
 		}
-		transform.rotation = (UnityEngine.Quaternion)counterDirection;
+		transform.rotation = counterDirection;
 }
 	
 	private	void ClearItemSelection()
@@ -216,7 +216,7 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	
 	private	System.Collections.IEnumerator	SelectItem()
 	{
-		yield return (UnityEngine.WaitForSeconds)null;
+		yield return null;
 		Purchasable selected;
 		selected = ItemManager.instance.GetRandomPurchasable();
 		if (!((bool)selected)) {
@@ -227,12 +227,12 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 			desired = selected;
 			CustomerWants wanting;
 			wanting = (CustomerWants)selected.gameObject.AddComponent(typeof(CustomerWants));
-			wanting.customer = (BaseCustomer)this;
-			balloon.ShowItem((Item)desired.item);
+			wanting.customer = this;
+			balloon.ShowItem(desired.item);
 			StartCoroutine("WaitItem");
-			yield return (UnityEngine.WaitForSeconds)new UnityEngine.WaitForSeconds((float)1.5f);
+			yield return new UnityEngine.WaitForSeconds(1.5f);
 			if (((bool)desired) && (bool)desired.item) {
-				ScoreManager.instance.TextPopup((string)("Wants " + desired.item.itemName), (UnityEngine.Vector3)transform.position);
+				ScoreManager.instance.TextPopup("Wants " + desired.item.itemName, transform.position);
 			}
 		}
 }
@@ -248,18 +248,18 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 		itemsBrokenDuringRequest = 0;
 		Transform itemTrans;
 		Transform counterTrans;
-		itemTrans = (Transform)desired.transform;
-		counterTrans = (Transform)location.transform;
-		validYards = (float)2.45f;
+		itemTrans = desired.transform;
+		counterTrans = location.transform;
+		validYards = 2.45f;
 		sqrValidYards = validYards * validYards;
 		while (true) {
-			prevHearts = (float)hearts;
-			hearts = hearts - UnityEngine.Time.deltaTime / timeItemWait * (1 + RageManager.instance.minotaurRage * (float)8);
-			if (((prevHearts > (float)0.66f && hearts < (float)0.66f) || (prevHearts > (float)0.33f && hearts < (float)0.33f))) {
+			prevHearts = hearts;
+			hearts = hearts - UnityEngine.Time.deltaTime / timeItemWait * (1 + RageManager.instance.minotaurRage * 8);
+			if (((prevHearts > 0.66f && hearts < 0.66f) || (prevHearts > 0.33f && hearts < 0.33f))) {
 				new MessageCustomerAction(this, "Upset");
 			}
 			if ((bool)itemTrans) {
-				distance = (UnityEngine.Vector3)(((UnityEngine.Vector3)(itemTrans.position - counterTrans.position)));
+				distance = itemTrans.position - counterTrans.position;
 				if (distance.sqrMagnitude < sqrValidYards) {
 					itemsPurchased++;
 					itemsSold = RecordKeeper.instance.AddTo("Items Sold");
@@ -268,7 +268,7 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 					if (Minotaur.instance.muscles.darts.Count >= 5) EvvivanAchievements.instance.StartCoroutine_Auto(EvvivanAchievements.instance.Did(66));
 					brokenRecord = RecordKeeper.instance.Get("Items Broken");
 					if (brokenRecord.GetGame() == 0 && itemsSold.GetGame() >= 10) EvvivanAchievements.instance.StartCoroutine_Auto(EvvivanAchievements.instance.Did(63));
-					new MessageItemDelivered((Item)desired.GetComponent(typeof(Item)), (BaseCustomer)this);
+					new MessageItemDelivered((Item)desired.GetComponent(typeof(Item)), this);
 					break;
 				}
 			}

@@ -4,7 +4,7 @@ using UnityEngine;
 [UnityEngine.AddComponentMenu("Gameplay/Counter Location")]
 public class CounterLocation : UnityEngine.MonoBehaviour 
 {
-	public BaseCustomer customer = (BaseCustomer)null;
+	public BaseCustomer customer = null;
 	
 	public void Main()
 	{

@@ -9,8 +9,8 @@ public class CustomerBalloon : UnityEngine.MonoBehaviour
 	public UnityEngine.Texture2D heartHalf;
 	public UnityEngine.Texture2D heartFull;
 	public UnityEngine.Renderer[] hearts;
-	public BaseCustomer customer = (BaseCustomer)null;
-	private Item itemCopy = (Item)null;
+	public BaseCustomer customer = null;
+	private Item itemCopy = null;
 	
 	public	void Update()
 	{
@@ -28,32 +28,32 @@ public class CustomerBalloon : UnityEngine.MonoBehaviour
 		if ((bool)itemCopy) {
 			ClearItem();
 		}
-		itemCopy = (Item)UnityEngine.Object.Instantiate((UnityEngine.Object)item);
-		itemCopy.activeInStore = (bool)false;
-		itemCopy.transform.parent = (UnityEngine.Transform)null;
+		itemCopy = (Item)UnityEngine.Object.Instantiate(item);
+		itemCopy.activeInStore = false;
+		itemCopy.transform.parent = null;
 		itemCopy.rigidbody.isKinematic = true;
 		itemCopy.rigidbody.detectCollisions = false;
 		UnityEngine.Bounds itemSize;
-		itemSize = (UnityEngine.Bounds)itemCopy.renderer.bounds;
+		itemSize = itemCopy.renderer.bounds;
 		UnityEngine.Vector3 boundSize;
-		boundSize = (UnityEngine.Vector3)itemSize.size;
+		boundSize = itemSize.size;
 		float maxSize;
-		maxSize = (float)UnityEngine.Mathf.Max((float)boundSize.x, (float)UnityEngine.Mathf.Max((float)boundSize.y, (float)boundSize.z));
-		itemCopy.transform.localScale = (UnityEngine.Vector3)((UnityEngine.Vector3)(itemCopy.transform.localScale * (0.65f / maxSize)));
-		itemCopy.transform.parent = (UnityEngine.Transform)transform;
-		itemCopy.transform.localPosition = new UnityEngine.Vector3((float)0, (float)0.25f, (float)0);
-		itemCopy.transform.localRotation = UnityEngine.Quaternion.Euler((float)(35 * (int)-1), (float)0, (float)0);
+		maxSize = UnityEngine.Mathf.Max(boundSize.x, UnityEngine.Mathf.Max(boundSize.y, boundSize.z));
+		itemCopy.transform.localScale = itemCopy.transform.localScale * (0.65f / maxSize);
+		itemCopy.transform.parent = transform;
+		itemCopy.transform.localPosition = new UnityEngine.Vector3(0, 0.25f, 0);
+		itemCopy.transform.localRotation = UnityEngine.Quaternion.Euler(-35, 0, 0);
 		itemCopy.renderer.material.shader = UnityEngine.Shader.Find("Minotaur/Balloon Item");
 	}
 	
 	public	void Destroy()
 	{
-		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 	
 	public	void ClearItem()
 	{
-		UnityEngine.Object.Destroy((UnityEngine.Object)itemCopy.gameObject);
+		UnityEngine.Object.Destroy(itemCopy.gameObject);
 	}
 	
 	public	void BreakItem()
@@ -62,7 +62,7 @@ public class CustomerBalloon : UnityEngine.MonoBehaviour
 			itemCopy.breakable.Kill(UnityEngine.Vector3.zero);
 		}
 		else {
-			UnityEngine.Object.Destroy((UnityEngine.Object)itemCopy.gameObject);
+			UnityEngine.Object.Destroy(itemCopy.gameObject);
 		}
 	}
 	
@@ -70,17 +70,17 @@ public class CustomerBalloon : UnityEngine.MonoBehaviour
 	{
 		float spread;
 		float heartsAdjusted;
-		spread = (float)((float)1 / (float)hearts.Length);
-		heartsAdjusted = (float)((float)((BaseCustomer)customer).hearts - (float)0.2f);
-		for (int heart = (int)0; heart < ((System.Array)hearts).Length; heart++) {
-			if (heartsAdjusted > (float)heart * spread) {
-				hearts[heart].material.mainTexture = (UnityEngine.Texture)heartFull;
+		spread = 1 / (float)hearts.Length;
+		heartsAdjusted = customer.hearts - 0.2f;
+		for (int heart = 0; heart < hearts.Length; heart++) {
+			if (heartsAdjusted > heart * spread) {
+				hearts[heart].material.mainTexture = heartFull;
 			}
-			else if (heartsAdjusted > (float)((float)heart * spread - spread / (float)2)) {
-				hearts[heart].material.mainTexture = (UnityEngine.Texture)heartHalf;
+			else if (heartsAdjusted > heart * spread - spread / 2) {
+				hearts[heart].material.mainTexture = heartHalf;
 			}
 			else {
-				hearts[heart].material.mainTexture = (UnityEngine.Texture)heartEmpty;
+				hearts[heart].material.mainTexture = heartEmpty;
 			}
 		}
 	}

@@ -40,7 +40,7 @@ public class SmoothFollow : MonoBehaviour
 		float single3 = transform.position.y;
 		single2 = Mathf.LerpAngle(single2, single, rotationDamping * Time.deltaTime);
 		single3 = Mathf.Lerp(single3, single1, heightDamping * Time.deltaTime);
-		Quaternion quaternion = Quaternion.Euler((float)0, single2, (float)0);
+		Quaternion quaternion = Quaternion.Euler(0, single2, 0);
 		transform.position = target.position;
 		transform.position -= quaternion * Vector3.forward * distance;
 		float single4 = single3;

@@ -19,7 +19,7 @@ public class CameraStateBase : MonoBehaviour
 	public virtual void Start()
 	{
 		UnityEngine.Object[] objArray = UnityEngine.Object.FindObjectsOfType(typeof(CameraStateMachine));
-		int length = checked((int)objArray.Length);
+		int length = checked(objArray.Length);
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
 			((CameraStateMachine)objArray[i]).RegisterState(stateName, this);
@@ -34,7 +34,7 @@ public class CameraStateBase : MonoBehaviour
 	public virtual void OnDisable()
 	{
 		UnityEngine.Object[] objArray = UnityEngine.Object.FindObjectsOfType(typeof(CameraStateMachine));
-		int length = checked((int)objArray.Length);
+		int length = checked(objArray.Length);
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
 			((CameraStateMachine)objArray[i]).UnregisterState(stateName);

@@ -60,7 +60,7 @@ public class PostProcessing : MonoBehaviour
 		
 		if (renderDepthMap)
 		{
-			depthRenderTexture = (RenderTexture) RenderTexture.GetTemporary(
+			depthRenderTexture = RenderTexture.GetTemporary(
 				(int)camera.pixelWidth, 
 				(int)camera.pixelHeight, 
 				24,
@@ -76,7 +76,7 @@ public class PostProcessing : MonoBehaviour
 		
 		if (xrayEffect && xrayOptions.ramp != null)
 		{
-			xrayRenderTexture = (RenderTexture) RenderTexture.GetTemporary(
+			xrayRenderTexture = RenderTexture.GetTemporary(
 				(int)camera.pixelWidth, 
 				(int)camera.pixelHeight, 
 				0);
@@ -91,7 +91,7 @@ public class PostProcessing : MonoBehaviour
 		
 		if (edgeDetectionEffect)
 		{
-			normalsRenderTexture = (RenderTexture) RenderTexture.GetTemporary(
+			normalsRenderTexture = RenderTexture.GetTemporary(
 				(int)camera.pixelWidth, 
 				(int)camera.pixelHeight, 
 				16);
@@ -105,7 +105,7 @@ public class PostProcessing : MonoBehaviour
 		
 		if (glowEffect)
 		{
-			glowRenderTexture = (RenderTexture) RenderTexture.GetTemporary(
+			glowRenderTexture = RenderTexture.GetTemporary(
 				(int)camera.pixelWidth, 
 				(int)camera.pixelHeight, 
 				0);
@@ -119,7 +119,7 @@ public class PostProcessing : MonoBehaviour
 		
 		if (depthOfFieldEffect)
 		{
-			dofRenderTexture = (RenderTexture) RenderTexture.GetTemporary(
+			dofRenderTexture = RenderTexture.GetTemporary(
 				(int)camera.pixelWidth, 
 				(int)camera.pixelHeight, 
 				16);
@@ -223,7 +223,7 @@ public class PostProcessing : MonoBehaviour
 		
 		if (textureBlendEffect)
 		{
-			RenderTexture tempLayerTex = (RenderTexture) RenderTexture.GetTemporary(
+			RenderTexture tempLayerTex = RenderTexture.GetTemporary(
 				(int)camera.pixelWidth, 
 				(int)camera.pixelHeight, 
 				0);

@@ -13,7 +13,7 @@ public class MainGameplayCamera : CameraStateBase
 	public float rageShakeStrength = 1f;
 	public float rageBlurSpeed = 0.5f;
 	public float rageBlurMultiplier = 3f;
-	public float rageBlurOffset = 0.5f * -1;
+	public float rageBlurOffset = -0.5f;
 	public float deadZone = 10f;
 	public float followSpeedFactor = 0.1f;
 

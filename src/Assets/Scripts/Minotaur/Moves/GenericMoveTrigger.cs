@@ -10,7 +10,7 @@ public class GenericMoveTrigger : MonoBehaviour {
 	Array moves = new Array();
 	
 	public void Start () {
-		moves = (Array) (System.Array) GetComponentsInChildren(typeof(BaseMove));
+		moves = (Array)GetComponentsInChildren(typeof(BaseMove));
 	}
 	
 	public void Update () {

@@ -10,7 +10,7 @@ public class ListMoves : MonoBehaviour {
 	
 	public void Start () {
 		
-		moves = (Component[]) gameObject.GetComponents(typeof(BaseMove));
+		moves = gameObject.GetComponents(typeof(BaseMove));
 		
 	}
 	
@@ -48,7 +48,7 @@ public class ListMoves : MonoBehaviour {
 	public BaseMove GetMoveForKey ( string key ) {
 		foreach ( BaseMove move in moves ) {
 			if ( move.key == key ) {
-				return (BaseMove) move;
+				return move;
 			}
 		}
 		return null;

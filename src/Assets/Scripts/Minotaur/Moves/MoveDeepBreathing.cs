@@ -4,6 +4,6 @@ using UnityEngine;
 public class MoveDeepBreathing : BaseMove {
 	
 	public override void OnTriggered () {
-		RageManager.instance.AddRageQuietly( 0.2f * -1 );
+		RageManager.instance.AddRageQuietly( -0.2f );
 	}
 }

@@ -94,7 +94,7 @@ public class EvvivanForm
     foreach(string fieldName in binaryData.Keys)
     {
       EvvivanBinaryData data;
-      data = (EvvivanBinaryData)(((EvvivanBinaryData)(binaryData[fieldName])));
+      data = ((EvvivanBinaryData)(binaryData[fieldName]));
       form.AddBinaryData(data.fieldName, data.bytes, data.fileName, data.mimeType);
     }
     if (binaryData.Count > 0)
@@ -146,7 +146,7 @@ public class EvvivanForm
 
   public float GetLineAsFloat(int lineNumber)
   {
-    float result = 1f * -1;
+    float result = -1f;
     string line = GetLine(lineNumber);
     try
     {
@@ -440,7 +440,7 @@ public class EvvivanGameSummary : MonoBehaviour
   public IEnumerator SubmitLeaderboard()
   {
     EvvivanForm form;
-    form = (EvvivanForm)(Evvivan.GetForm());
+    form = Evvivan.GetForm();
     form.AddField("score", ScoreKeeper.instance.scoresGame.GetTotalSafe());
     form.AddField("records", RecordKeeper.instance.SerializeRecords());
     yield return form.Submit("any_new_leaderboard");
@@ -466,7 +466,7 @@ public class EvvivanGameSummary : MonoBehaviour
     string line;
     string[] fields;
     DataEvvivanLeaderboardEntry entry;
-    form = (EvvivanForm)(Evvivan.GetForm());
+    form = Evvivan.GetForm();
     form.AddField("leaderboardid", leaderboardID);
     yield return form.Submit("any_get_leaderboard");
     //Wrap it up

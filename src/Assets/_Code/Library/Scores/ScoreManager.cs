@@ -48,9 +48,9 @@ public class ScoreManager : MonoBehaviour
 			
 			float percent = Game.instance.state.upgrades.GetPercentByIndex(0);
 			
-			rageLow += rageLow * Mathf.Lerp(0.1f,0.1f*-1f,percent);
-			rageEqual += rageEqual * Mathf.Lerp(0.2f,0.2f*-1f,percent);
-			rageHigh += rageHigh * Mathf.Lerp(0.1f,0.1f*-1f,percent);
+			rageLow += rageLow * Mathf.Lerp(0.1f,-0.1f,percent);
+			rageEqual += rageEqual * Mathf.Lerp(0.2f,-0.2f,percent);
+			rageHigh += rageHigh * Mathf.Lerp(0.1f,-0.1f,percent);
 		}
 	}
 
