@@ -127,7 +127,7 @@ public class Evvivan : MonoBehaviour
 
 	public void SaveProfile()
 		{
-		MessageEvvivanSaveProfile msg		= new MessageEvvivanSaveProfile(profile);
+		new MessageEvvivanSaveProfile(profile);
 		Messenger.instance.Deliver();
 			
 		string buffer = "";

@@ -32,10 +32,9 @@ public class CombineSkinnedMeshes : MonoBehaviour
 		int length = addMesh.bindposes.Length;
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
-			Matrix4x4[] matrix4x4Array = newMesh.bindposes;
-			Matrix4x4[] matrix4x4Array1 = newMesh.bindposes;
-			matrix4x4Array[RuntimeServices.NormalizeArrayIndex(matrix4x4Array, checked(i + baseMesh.bindposes.Length))] = matrix4x4Array1[RuntimeServices.NormalizeArrayIndex(matrix4x4Array1, checked(i + baseMesh.bindposes.Length))] * transform.root.localToWorldMatrix;
-			newMesh.bindposes = matrix4x4Array;
+			Matrix4x4[] bindposes = newMesh.bindposes;
+			bindposes[RuntimeServices.NormalizeArrayIndex(bindposes, checked(i + baseMesh.bindposes.Length))] = bindposes[RuntimeServices.NormalizeArrayIndex(bindposes, checked(i + baseMesh.bindposes.Length))] * transform.root.localToWorldMatrix;
+			newMesh.bindposes = bindposes;
 		}
 		baseSMR.bones = ArrayHelpers.Concat(baseSMR.bones, addSMR.bones);
 		baseSMR.sharedMesh = newMesh;
@@ -53,27 +52,20 @@ public class CombineSkinnedMeshes : MonoBehaviour
 			Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
 			skinnedMeshRenderers[RuntimeServices.NormalizeArrayIndex(skinnedMeshRenderers, num)] = (SkinnedMeshRenderer)RuntimeServices.Coerce(child.GetComponentInChildren(typeof(SkinnedMeshRenderer)), typeof(SkinnedMeshRenderer));
 			UnityRuntimeServices.Update(enumerator, child);
-			Mesh[] meshArray = skinnedMeshes;
-			int num1 = RuntimeServices.NormalizeArrayIndex(meshArray, num);
-			SkinnedMeshRenderer[] skinnedMeshRendererArray = skinnedMeshRenderers;
-			meshArray[num1] = skinnedMeshRendererArray[RuntimeServices.NormalizeArrayIndex(skinnedMeshRendererArray, num)].sharedMesh;
+			skinnedMeshes[RuntimeServices.NormalizeArrayIndex(skinnedMeshes, num)] = skinnedMeshRenderers[RuntimeServices.NormalizeArrayIndex(skinnedMeshRenderers, num)].sharedMesh;
 			num = checked(num + 1);
 		}
-		Mesh mesh = skinnedMeshes[0];
-		SkinnedMeshRenderer skinnedMeshRenderer = skinnedMeshRenderers[0];
-		Mesh mesh1 = null;
-		SkinnedMeshRenderer skinnedMeshRenderer1 = null;
+		Mesh baseMesh = skinnedMeshes[0];
+		SkinnedMeshRenderer baseSMR = skinnedMeshRenderers[0];
 		for (num = 1; num < Extensions.get_length(skinnedMeshes); num = checked(num + 1))
 		{
-			Mesh mesh2 = new Mesh();
-			Mesh[] meshArray1 = skinnedMeshes;
-			mesh1 = meshArray1[RuntimeServices.NormalizeArrayIndex(meshArray1, num)];
-			SkinnedMeshRenderer[] skinnedMeshRendererArray1 = skinnedMeshRenderers;
-			skinnedMeshRenderer1 = skinnedMeshRendererArray1[RuntimeServices.NormalizeArrayIndex(skinnedMeshRendererArray1, num)];
-			ConcatenateSkinnedMeshes(mesh2, mesh, skinnedMeshRenderer, mesh1, skinnedMeshRenderer1);
-			mesh = mesh2;
+			Mesh newMesh = new Mesh();
+			Mesh addMesh = skinnedMeshes[RuntimeServices.NormalizeArrayIndex(skinnedMeshes, num)];
+			SkinnedMeshRenderer addSMR = skinnedMeshRenderers[RuntimeServices.NormalizeArrayIndex(skinnedMeshRenderers, num)];
+			ConcatenateSkinnedMeshes(newMesh, baseMesh, baseSMR, addMesh, addSMR);
+			baseMesh = newMesh;
 		}
-		skinnedMeshRenderer.updateWhenOffscreen = true;
-		skinnedMeshRenderer.quality = quality;
+		baseSMR.updateWhenOffscreen = true;
+		baseSMR.quality = quality;
 	}
 }

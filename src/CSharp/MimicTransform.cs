@@ -77,24 +77,21 @@ public class MimicTransform : MonoBehaviour
 			transform.position -= appliedOffset;
 			if (mimicPositionX)
 			{
-				float single = mimicTransform.position.x;
-				Vector3 vector3 = transform.position;
-				vector3.x = single;
-				transform.position = vector3;
+				Vector3 position = transform.position;
+				position.x = mimicTransform.position.x;
+				transform.position = position;
 			}
 			if (mimicPositionY)
 			{
-				float single1 = mimicTransform.position.y;
-				Vector3 vector31 = transform.position;
-				vector31.y = single1;
-				transform.position = vector31;
+				Vector3 position = transform.position;
+				position.y = mimicTransform.position.y;
+				transform.position = position;
 			}
 			if (mimicPositionZ)
 			{
-				float single2 = mimicTransform.position.z;
-				Vector3 vector32 = transform.position;
-				vector32.z = single2;
-				transform.position = vector32;
+				Vector3 position = transform.position;
+				position.z = mimicTransform.position.z;
+				transform.position = position;
 			}
 		}
 		appliedOffset = mimicTransform.rotation * localPositionOffset + worldPositionOffset;

@@ -33,28 +33,25 @@ public class Orbiter : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Orbiter orbiter = this;
 		if (update == EnumOrbiterUpdate.Update)
 		{
-			orbiter.DoOrbit();
+			DoOrbit();
 		}
 	}
 
 	public virtual void LateUpdate()
 	{
-		Orbiter orbiter = this;
 		if (update == EnumOrbiterUpdate.LateUpdate)
 		{
-			orbiter.DoOrbit();
+			DoOrbit();
 		}
 	}
 
 	public virtual void FixedUpdate()
 	{
-		Orbiter orbiter = this;
 		if (update == EnumOrbiterUpdate.FixedUpdate)
 		{
-			orbiter.DoOrbit();
+			DoOrbit();
 		}
 	}
 

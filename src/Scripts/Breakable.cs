@@ -50,7 +50,7 @@ public class Breakable : MonoBehaviour
 
 	public void Kill(Vector3 relativeVelocity)
 	{
-		MessageItemBroken msg = new MessageItemBroken((Item) GetComponent(typeof(Item)));
+		new MessageItemBroken((Item) GetComponent(typeof(Item)));
 		Messenger.instance.Deliver();
 
 

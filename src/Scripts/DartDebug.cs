@@ -14,7 +14,6 @@ public class DartDebug : MonoBehaviour
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 
 			RaycastHit hit;
-			hit = new RaycastHit();
 		
 			if (Physics.Raycast (ray, out hit, 100, mask)) {
 			

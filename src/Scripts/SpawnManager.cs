@@ -78,7 +78,7 @@ public class SpawnManager : MonoBehaviour
 		yield return null;
 
 
-		MessageItemsSpawned msg = new MessageItemsSpawned();
+		new MessageItemsSpawned();
 		yield return null;
 	}
 

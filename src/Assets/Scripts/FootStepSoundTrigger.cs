@@ -8,12 +8,8 @@ public class FootStepSoundTrigger : MonoBehaviour
 	
 	public void OnCollisionEnter (Collision col)
 	{
-		float steppedForce = 0;
-		
 		if( col.relativeVelocity.sqrMagnitude > footForce*footForce )
 		{
-			steppedForce = col.relativeVelocity.sqrMagnitude;
-			
 			GameSounds.instance.FootStep();
 		}
 	}

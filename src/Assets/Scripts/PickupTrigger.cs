@@ -31,7 +31,7 @@ public class PickupTrigger : MonoBehaviour {
 			
 			ItemGrip itemGrip = Minotaur.instance.grip.GripItem( item );
 
-			MessageItemPickup msg = new MessageItemPickup( item, itemGrip );
+			new MessageItemPickup( item, itemGrip );
 			Destroy(gameObject);
 			
 			collected = true;

@@ -34,19 +34,18 @@ public class SmoothFollow : MonoBehaviour
 		{
 			return;
 		}
-		float single = target.eulerAngles.y;
-		float single1 = target.position.y + height;
-		float single2 = transform.eulerAngles.y;
-		float single3 = transform.position.y;
-		single2 = Mathf.LerpAngle(single2, single, rotationDamping * Time.deltaTime);
-		single3 = Mathf.Lerp(single3, single1, heightDamping * Time.deltaTime);
-		Quaternion quaternion = Quaternion.Euler(0, single2, 0);
+		float wantedRotationAngle = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height;
+		float currentRotationAngle = transform.eulerAngles.y;
+		float currentHeight = transform.position.y;
+		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+		Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 		transform.position = target.position;
-		transform.position -= quaternion * Vector3.forward * distance;
-		float single4 = single3;
-		Vector3 vector3 = transform.position;
-		vector3.y = single4;
-		transform.position = vector3;
+		transform.position -= currentRotation * Vector3.forward * distance;
+		Vector3 position = transform.position;
+		position.y = currentHeight;
+		transform.position = position;
 		transform.LookAt(target);
 	}
 }

@@ -47,7 +47,6 @@ public class CameraStateMachine : MonoBehaviour
 
 	public virtual void UnregisterState(string stateName)
 	{
-		CameraStateMachine cameraStateMachine = this;
 		if (!RuntimeServices.ToBool(states[stateName]))
 		{
 			Debug.LogWarning(RuntimeServices.op_Addition(stateName, " is not registered. UnregisterState ignored."));
@@ -57,7 +56,7 @@ public class CameraStateMachine : MonoBehaviour
 			if (activeStates.Contains(states[stateName]))
 			{
 				activeStates.Remove(states[stateName]);
-				cameraStateMachine.RefreshCurrentState();
+				RefreshCurrentState();
 			}
 			states.Remove(stateName);
 		}
@@ -79,7 +78,6 @@ public class CameraStateMachine : MonoBehaviour
 
 	public virtual void StartState(string stateName)
 	{
-		CameraStateMachine cameraStateMachine = this;
 		if (!RuntimeServices.ToBool(states[stateName]))
 		{
 			Debug.LogWarning(RuntimeServices.op_Addition(stateName, " does not exist. StartState ignored."));
@@ -91,12 +89,11 @@ public class CameraStateMachine : MonoBehaviour
 			return;
 		}
 		activeStates.Add(states[stateName]);
-		cameraStateMachine.RefreshCurrentState();
+		RefreshCurrentState();
 	}
 
 	public virtual void StopState(string stateName)
 	{
-		CameraStateMachine cameraStateMachine = this;
 		if (!RuntimeServices.ToBool(states[stateName]))
 		{
 			Debug.LogWarning(RuntimeServices.op_Addition(stateName, " does not exist. StopState ignored."));
@@ -108,7 +105,7 @@ public class CameraStateMachine : MonoBehaviour
 			return;
 		}
 		activeStates.Remove(states[stateName]);
-		cameraStateMachine.RefreshCurrentState();
+		RefreshCurrentState();
 	}
 
 	public virtual bool IsStateActive(string stateName)

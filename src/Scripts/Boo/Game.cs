@@ -26,46 +26,39 @@ public class Game : MonoBehaviour
 
     private void NewGame()
     {
-        var game = this;
         state = new GameState();
         ScoreKeeper.instance.NewGame();
         new MessageNewGame();
-        game.LoadLevel(4);
+        LoadLevel(4);
     }
 
     public void Animatic_Finished()
     {
-        var game = this;
-        game.LoadLevel(5);
+        LoadLevel(5);
     }
 
     public void Title_PlayGame()
     {
-        var game = this;
-        game.NewGame();
+        NewGame();
     }
 
     public void GameOver_Title()
     {
-        var game = this;
-        game.LoadLevel(3);
+        LoadLevel(3);
     }
 
     public void GameOver_PlayAgain()
     {
-        var game = this;
-        game.NewGame();
+        NewGame();
     }
 
     public void Upgrade_Play()
     {
-        var game = this;
-        game.LoadLevel(6);
+        LoadLevel(6);
     }
 
     public void Game_DayContinue()
     {
-        var game = this;
         ScoreKeeper.instance.SendLevelLog();
         Evvivan.instance.SaveProfile();
         if (state.day == 5)
@@ -75,7 +68,7 @@ public class Game : MonoBehaviour
         else
         {
             state.AdvanceDay();
-            game.LoadLevel(5);
+            LoadLevel(5);
         }
     }
 

@@ -29,35 +29,32 @@ public class PlayerUpgrades
     public int GetByIndex(int index)
     {
         int value = 1;
-        int i0 = index;
-        if (i0 == 0) value = insurance;
-        else if (i0 == 1) value = china;
-        else if (i0 == 2) value = strength;
-        else if (i0 == 3) value = speed;
-        else if (i0 == 4) value = advertising;
+        if (index == 0) value = insurance;
+        else if (index == 1) value = china;
+        else if (index == 2) value = strength;
+        else if (index == 3) value = speed;
+        else if (index == 4) value = advertising;
         return value;
     }
 
     public void SetByIndex(int index, int value)
     {
-        int i0 = index;
-        if (i0 == 0) insurance = value;
-        else if (i0 == 1) china = value;
-        else if (i0 == 2) strength = value;
-        else if (i0 == 3) speed = value;
-        else if (i0 == 4) advertising = value;
+        if (index == 0) insurance = value;
+        else if (index == 1) china = value;
+        else if (index == 2) strength = value;
+        else if (index == 3) speed = value;
+        else if (index == 4) advertising = value;
         return;
     }
 
     public string GetNameByIndex(int index)
     {
         string value = "Undefined";
-        int i0 = index;
-        if (i0 == 0) value = "Insurance";
-        else if (i0 == 1) value = "China";
-        else if (i0 == 2) value = "Strength";
-        else if (i0 == 3) value = "Speed";
-        else if (i0 == 4) value = "Advertising";
+        if (index == 0) value = "Insurance";
+        else if (index == 1) value = "China";
+        else if (index == 2) value = "Strength";
+        else if (index == 3) value = "Speed";
+        else if (index == 4) value = "Advertising";
         return value;
     }
 

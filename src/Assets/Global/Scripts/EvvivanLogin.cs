@@ -94,15 +94,13 @@ public class EvvivanLogin : MonoBehaviour {
 		float o = 0.5f;
 		while (o > 0.1f) {
 			o -= 1 * Time.deltaTime;
-			float a = o;
 			Color c = logo.color;
-			c.a = a;
+			c.a = o;
 			logo.color = c;
 			yield return null;
 		}
-		float a2 = 0.1f;
 		Color c2 = logo.color;
-		c2.a = a2;
+		c2.a = 0.1f;
 		logo.color = c2;
 	}
 	
@@ -116,9 +114,8 @@ public class EvvivanLogin : MonoBehaviour {
 			GUI.depth = -999;
 		}
 		
-		float a = showAlpha;
 		Color c = GUI.color;
-		c.a = a;
+		c.a = showAlpha;
 		GUI.color = c;
 		
 		switch (show) {

@@ -25,19 +25,15 @@ public class ItemHint : MonoBehaviour
 
     public void _ItemPickup(MessageItemPickup msg)
     {
-        var hint = this;
-        StartCoroutine_Auto(hint.FadeOut());
+        StartCoroutine_Auto(FadeOut());
     }
 
     public void OnGUI()
     {
         GUI.skin = skin;
-        var alpha = fade;
         var color = GUI.color;
-        var newAlpha = alpha;
-        color.a = newAlpha;
-        var newColor = color;
-        GUI.color = newColor;
+        color.a = fade;
+        GUI.color = color;
         GUILayout.BeginArea(rect, "Fetching Items", "window");
         GUILayout.Label("Customers want one particular item in the store (*that* plate, not any plate).");
         GUILayout.Label("Look for the glowing green.");

@@ -17,21 +17,17 @@ public class MovementHint : MonoBehaviour
 
     public void Start()
     {
-        var hint = this;
         if (Game.instance.state.day != 1 || Evvivan.instance.profile.GetInt("_games_played_sameversion", 0) > 2) { Destroy(gameObject); }
-        else { StartCoroutine_Auto(hint.FadeIn()); }
+        else { StartCoroutine_Auto(FadeIn()); }
         return;
     }
 
     public void OnGUI()
     {
         GUI.skin = skin;
-        var alpha = fade;
         var color = GUI.color;
-        var newAlpha = alpha;
-        color.a = newAlpha;
-        var newColor = color;
-        GUI.color = newColor;
+        color.a = fade;
+        GUI.color = color;
         GUILayout.BeginArea(rect, "Moving Around", "window");
         GUILayout.Label("Use the arrow keys to move.");
         GUILayout.EndArea();
@@ -40,12 +36,11 @@ public class MovementHint : MonoBehaviour
 
     public void Update()
     {
-        var hint = this;
         if (!isDone)
         {
             if (Input.GetKeyDown("up") || Input.GetKeyDown("down") || Input.GetKeyDown("left") || Input.GetKeyDown("right"))
             {
-                StartCoroutine_Auto(hint.FadeOut());
+                StartCoroutine_Auto(FadeOut());
             }
         }
         return;

@@ -93,9 +93,7 @@ public class SceneAnimatic : MonoBehaviour
 		
 		isDone = true;
 		
-		GameObject o1 = Game.instance.gameObject;
-		
-		o1.SendMessage("Animatic_Finished");
+		Game.instance.gameObject.SendMessage("Animatic_Finished");
 	}
 	
 	public IEnumerator MoveScaleSlide(Transform slide, Vector3 initPos, Vector3 endPos, Vector3 initScl, Vector3 endScl, float time)
@@ -131,18 +129,16 @@ public class SceneAnimatic : MonoBehaviour
 				yield break;
 			}
 			
-			float alphaTemp = UnityEngine.Mathf.Lerp(alpha, alphaDest, (UnityEngine.Time.time - startTime) / fadeTime);
 			UnityEngine.Color c = slide.material.color;
-			c.a = alphaTemp;
+			c.a = UnityEngine.Mathf.Lerp(alpha, alphaDest, (UnityEngine.Time.time - startTime) / fadeTime);
 			slide.material.color = c;
 			
 			yield return null;
 		}
 		
-		float alphaTemp1 = alphaDest;
-		UnityEngine.Color c_1 = slide.material.color;
-		c_1.a = alphaTemp1;
-		slide.material.color = c_1;
+		UnityEngine.Color color = slide.material.color;
+		color.a = alphaDest;
+		slide.material.color = color;
 	}
 	
 	public void OnGUI()

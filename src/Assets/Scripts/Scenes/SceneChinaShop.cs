@@ -118,13 +118,9 @@ public class SceneChinaShop : MonoBehaviour
 	
 	public IEnumerator DayCompleteSoft()
 	{
-		CustomerManager cm = default(CustomerManager);
-		SecurityManager sm = default(SecurityManager);
-		bool safe = default(bool);
-		
-		cm = (CustomerManager) UnityEngine.Object.FindObjectOfType(typeof(CustomerManager));
-		sm = (SecurityManager) UnityEngine.Object.FindObjectOfType(typeof(SecurityManager));
-		safe = true;
+		CustomerManager cm = (CustomerManager) UnityEngine.Object.FindObjectOfType(typeof(CustomerManager));
+		SecurityManager sm = (SecurityManager) UnityEngine.Object.FindObjectOfType(typeof(SecurityManager));
+		bool safe = true;
 		
 		while ( safe )
 		{
@@ -165,7 +161,7 @@ public class SceneChinaShop : MonoBehaviour
 		{
 			isDayComplete = true;
 			
-			MessageDayComplete msg = new MessageDayComplete();
+			new MessageDayComplete();
 			
 			Minotaur.instance.killInput = true;
 			
@@ -178,7 +174,7 @@ public class SceneChinaShop : MonoBehaviour
 		GameObject[] spawners = UnityEngine.GameObject.FindGameObjectsWithTag("Minotaur Spawn");
 		Transform spawnPoint = spawners[UnityEngine.Random.Range(0, spawners.Length)].transform;
 		
-		Animation effect = (Animation) UnityEngine.Object.Instantiate(prefabAnimation, spawnPoint.position, spawnPoint.rotation);
+		UnityEngine.Object.Instantiate(prefabAnimation, spawnPoint.position, spawnPoint.rotation);
 		Minotaur m = (Minotaur) UnityEngine.Object.Instantiate(prefabMinotaur, spawnPoint.position, spawnPoint.rotation);
 		
 		foreach ( System.String mv in Game.instance.state.upgrades.moves )
@@ -186,6 +182,6 @@ public class SceneChinaShop : MonoBehaviour
 			listMoves.AddMove(mv, m);
 		}
 		
-		MessageMinotaurSpawned msg = new MessageMinotaurSpawned(m);
+		new MessageMinotaurSpawned(m);
 	}
 }

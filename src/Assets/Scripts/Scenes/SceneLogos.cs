@@ -22,16 +22,13 @@ public class SceneLogos : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1.5F);
 		
-		float timer = 0;
-		
-		timer = 0.5F;
+		float timer = 0.5F;
 		while ( timer > 0 )
 		{
 			timer -= UnityEngine.Time.deltaTime * 0.8F;
 			
-			float alpha = timer;
 			Color color = logoPartner.color;
-			color.a = alpha;
+			color.a = timer;
 			logoPartner.color = color;
 			
 			yield return null;
@@ -47,9 +44,8 @@ public class SceneLogos : MonoBehaviour
 			{
 				timer -= UnityEngine.Time.deltaTime * 0.8F;
 				
-				float alpha = timer;
 				Color color = logoFlashbang.color;
-				color.a = alpha;
+				color.a = timer;
 				logoFlashbang.color = color;
 				
 				yield return null;
@@ -95,8 +91,7 @@ public class SceneLogos : MonoBehaviour
 	
 	public void OnGUI()
 	{
-		int _ = show;
-		switch ( _ )
+		switch ( show )
 		{
 			case 1:
 				GUIHardware();

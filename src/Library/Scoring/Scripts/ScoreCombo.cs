@@ -81,8 +81,7 @@ public class ScoreCombo {
 	
 	public DataScoreEvent GetLastEvent() {
 		if(events.Count == 0) return null;
-		DataScoreEvent e = events[events.Count-1] as DataScoreEvent;
-		return e;
+		return events[events.Count-1] as DataScoreEvent;
 	}
 	
 	public void ShowDebug() {

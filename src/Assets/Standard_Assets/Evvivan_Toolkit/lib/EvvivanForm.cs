@@ -62,8 +62,7 @@ public class EvvivanForm
 
       if (val.GetType().BaseType == typeof(Enum))
       {
-        int intVal = ((int)(val));
-        val = intVal;
+        val = ((int)(val));
       }
       this.AddField(string.Format("{0}[{1}]", key, field.Name), Helpers.GenericToString(val));
     }
