@@ -29,7 +29,7 @@ public class SceneTitle : MonoBehaviour
 		{
 			GUI.Label( new Rect( 250, 345f, 500, 82.5f ), "Welcome, " + Evvivan.instance.profile.name + "!", "Centered Text" );
 			
-			if( Application.CanStreamedLevelBeLoaded( 4 ) )
+			if( Application.CanStreamedLevelBeLoaded( (int)Levels.Animatic ) )
 			{
 				if( GUI.Button( new Rect( 400, 412.5f, 200, 62.5f ), string.Empty, "Play (Title)" ) )
 				{
@@ -41,7 +41,7 @@ public class SceneTitle : MonoBehaviour
 			}
 			else
 			{
-				GUI.Label( new Rect( 425F, 412.5f, 200, 62.5f ), string.Format( "Downloading...{0:0.0}%", Application.GetStreamProgressForLevel( 4 ) * 100 ), "Loading" );
+				GUI.Label( new Rect( 425F, 412.5f, 200, 62.5f ), string.Format( "Downloading...{0:0.0}%", Application.GetStreamProgressForLevel( (int)Levels.Animatic ) * 100 ), "Loading" );
 			}
 			
 			if( GUI.Button( new Rect( 400, 487.5f, 200, 62.5f ), string.Empty, "Rules (Title)" ) )
@@ -61,7 +61,7 @@ public class SceneTitle : MonoBehaviour
 			if( GUI.Button( new Rect( 0+250, 50+575, 500, 62.5f ), "Not " + Evvivan.instance.profile.name + "? Click here to change user" ) )
 			{
 				EvvivanLogin.forceLogout = true;
-				Application.LoadLevel(1);
+				Application.LoadLevel((int)Levels.Login);
 			}
 			
 			GUI.Label( new Rect( 0, 0, 50, 50 ), Global.use.gameVersion );

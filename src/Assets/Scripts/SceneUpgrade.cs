@@ -94,7 +94,7 @@ public class SceneUpgrade : MonoBehaviour
 		GUI.Label( totalDisplayRect, Helpers.FormatMoney( state.yesterday ), "Money Label (Upgrades)" );
         GUI.Label(daysRemainingDisplayRect, "" + (Game.instance.totalDays - state.day + 1), "Money Label (Upgrades)");
 
-		if( Application.CanStreamedLevelBeLoaded( 6 ) )
+		if( Application.CanStreamedLevelBeLoaded( (int)Levels.GamePlay ) )
 		{
 			if( locked )
 			{
@@ -110,7 +110,7 @@ public class SceneUpgrade : MonoBehaviour
 		{
 			Rect r = playButtonRect;
 			r.x += 15;
-			GUI.Label( r, string.Format( "Downloading...{0:0.0}%", Application.GetStreamProgressForLevel( 6 ) * 100 ), "Loading" );
+			GUI.Label( r, string.Format( "Downloading...{0:0.0}%", Application.GetStreamProgressForLevel( (int)Levels.GamePlay ) * 100 ), "Loading" );
 		}
 
 		GUILayout.BeginArea( movesDisplayRect );

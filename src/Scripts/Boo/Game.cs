@@ -29,12 +29,12 @@ public class Game : MonoBehaviour
         state = new GameState();
         ScoreKeeper.instance.NewGame();
         new MessageNewGame();
-        LoadLevel(4);
+        LoadLevel((int)Levels.Animatic);
     }
 
     public void Animatic_Finished()
     {
-        LoadLevel(5);
+        LoadLevel((int)Levels.GameUpgrade);
     }
 
     public void Title_PlayGame()
@@ -44,7 +44,7 @@ public class Game : MonoBehaviour
 
     public void GameOver_Title()
     {
-        LoadLevel(3);
+        LoadLevel((int)Levels.Title);
     }
 
     public void GameOver_PlayAgain()
@@ -54,7 +54,7 @@ public class Game : MonoBehaviour
 
     public void Upgrade_Play()
     {
-        LoadLevel(6);
+        LoadLevel((int)Levels.GamePlay);
     }
 
     public void Game_DayContinue()
@@ -68,7 +68,7 @@ public class Game : MonoBehaviour
         else
         {
             state.AdvanceDay();
-            LoadLevel(5);
+            LoadLevel((int)Levels.GameUpgrade);
         }
     }
 

@@ -5,7 +5,7 @@ using System.Collections;
 public class EvvivanLogin : MonoBehaviour {
 
 	
-	public int show = 0;
+	public int show = (int)LoginStates.Loading;
 	public string message = "";
 	public GUITexture logo = null;
 	
@@ -47,11 +47,11 @@ public class EvvivanLogin : MonoBehaviour {
 		
 		if (nag) {
 			message = "You're playing as a guest. Save these scores by making an account!  It's easy:";
-			show = 4;
+			show = (int)LoginStates.NagGuest;
 			yield return Global.instance.StartCoroutine(Global.instance.WaitForRealSeconds(2));
 			showNoThanks = true;
 		} else {
-			show = 0;
+			show = (int)LoginStates.Loading;
 			if (forceLogout) {
 				EvvivanCookies.Set("hash", "");
 				forceLogout = false;
@@ -70,7 +70,7 @@ public class EvvivanLogin : MonoBehaviour {
 	}
 	
 	public void Update () {
-		if (show == 1)
+		if (show == (int)LoginStates.Login)
 			if (Input.GetKeyDown("enter") || Input.GetKeyDown("return"))
 				StartCoroutine(ClickLogin());
 	}
@@ -119,11 +119,11 @@ public class EvvivanLogin : MonoBehaviour {
 		GUI.color = c;
 		
 		switch (show) {
-			case 0: GUILoading(); break;
-			case 1: GUILogin(); break;
-			case 2: GUINewAccount(); break;
-			case 3: GUIRecover(); break;
-			case 4: GUINag(); break;
+			case (int)LoginStates.Loading: GUILoading(); break;
+			case (int)LoginStates.Login: GUILogin(); break;
+			case (int)LoginStates.NewAccount: GUINewAccount(); break;
+			case (int)LoginStates.RecoverPassword: GUIRecover(); break;
+			case (int)LoginStates.NagGuest: GUINag(); break;
 		}
 		
 	}
@@ -194,7 +194,7 @@ public class EvvivanLogin : MonoBehaviour {
 	}
 	
 	public void ShowLogin () {
-		show = 1;
+		show = (int)LoginStates.Login;
 		loginClick = false;
 		message = "Enter your account details.  This lets us track highscores, achievements, and more!";
     }
@@ -204,7 +204,7 @@ public class EvvivanLogin : MonoBehaviour {
 	}
 	
 	public IEnumerator ClickLogin () {
-		show = 0;
+		show = (int)LoginStates.Loading;
 		yield return StartCoroutine(GetProfile("", loginEmail, loginPassword));
 		if (Evvivan.instance.profile.online)
 		{
@@ -214,23 +214,23 @@ public class EvvivanLogin : MonoBehaviour {
 		else
 		{
 			failureCount ++;
-			show = 1;
+			show = (int)LoginStates.Login;
 		}
 	}
 	
 	public void ClickRecoverPassword () {
 		message = "Enter the email on your account to recover your password.";
-		show = 3;
+		show = (int)LoginStates.RecoverPassword;
 	}
 	
 	public IEnumerator ClickGuest () {
-		show = 0;
+		show = (int)LoginStates.Loading;
 		yield return StartCoroutine(GetGuestProfile());
 		Global.instance.FlowTitle();
 	}
 	
 	public IEnumerator ClickSendDetails () {
-		show = 0;
+		show = (int)LoginStates.Loading;
 		
 		EvvivanForm form = Evvivan.GetForm();
 		form.AddField("email", loginEmail);
@@ -240,13 +240,13 @@ public class EvvivanLogin : MonoBehaviour {
 		
 		if (www.error != null) {
 			message = "Connection Error.  Please try again in a second.";
-			show = 3;
+			show = (int)LoginStates.RecoverPassword;
 		} else if (form.OK()) {
 			message = "Details on how to reset your password have been emailed to you.  Login:";
-			show = 1;
+			show = (int)LoginStates.Login;
 		} else {
 			message = form.Error();
-			show = 3;
+			show = (int)LoginStates.RecoverPassword;
 		}
 	}
 	
@@ -259,7 +259,7 @@ public class EvvivanLogin : MonoBehaviour {
 			yield break;
 		}
 		
-		show = 0;
+		show = (int)LoginStates.Loading;
 		
 		EvvivanForm form = Evvivan.GetForm();
 		form.AddField("email", loginEmail);
@@ -276,7 +276,7 @@ public class EvvivanLogin : MonoBehaviour {
 		
 		if (www.error != null) {
 			message = "Connection Error.  Please try again in a second.";
-			show = 2;
+			show = (int)LoginStates.NewAccount;
 		} else {
 			string[] lines = form.GetLines();
 			if (form.OK())
@@ -312,7 +312,7 @@ public class EvvivanLogin : MonoBehaviour {
 	
 	public void ClickCreateAccount () {
 		message = "Your account will track high scores, favorite screenshots, achievements, and more!";
-		show = 2;
+		show = (int)LoginStates.NewAccount;
 		flagName = false;
 		flagEmail = false;
     }

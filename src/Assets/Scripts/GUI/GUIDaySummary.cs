@@ -38,8 +38,8 @@ public class GUIDaySummary : MonoBehaviour {
         overlayShade = Helpers.ShadeTexture(cutoutOverlay, Color.Lerp(chinaTint, rageTint, colorLerp));
 	StartCoroutine(FadeIn());
 	
-	listIncome = ScoreManager.instance.keeper.scoresLevel.GetTypesDisplay(1);
-	listExpenses = ScoreManager.instance.keeper.scoresLevel.GetTypesDisplay(-1);
+	listIncome = ScoreManager.instance.keeper.scoresLevel.GetTypesDisplay(ScoreTypeGroup.Income);
+	listExpenses = ScoreManager.instance.keeper.scoresLevel.GetTypesDisplay(ScoreTypeGroup.Expense);
 	listBonuses = ScoreManager.instance.keeper.scoresLevel.GetVariantsDisplay("bonus", 0);
 	listBonuses.SortByValue();
 	

@@ -13,7 +13,7 @@ public class SceneAnimaticSimple : MonoBehaviour
 		
 		GUI.matrix = Global.instance.guiMatrix;
 		
-		if ( Application.CanStreamedLevelBeLoaded(5) )
+		if ( Application.CanStreamedLevelBeLoaded((int)Levels.GameUpgrade) )
 		{
 			if ( GUI.Button(new Rect(400, 612.5F, 200, 50), string.Empty, "Continue (Summary)") )
 			{
@@ -24,7 +24,7 @@ public class SceneAnimaticSimple : MonoBehaviour
 		}
 		else
 		{
-			GUI.Label(new Rect(425, 612.5F, 200, 50), System.String.Format("Downloading...{0:0.0}%", Application.GetStreamProgressForLevel(5) * 100), "Loading");
+			GUI.Label(new Rect(425, 612.5F, 200, 50), System.String.Format("Downloading...{0:0.0}%", Application.GetStreamProgressForLevel((int)Levels.GameUpgrade) * 100), "Loading");
 		}
 	}
 }

@@ -22,7 +22,7 @@ public class MusicManager : MonoBehaviour {
 	
 	public void Start () {
 		audioC = GetComponent(typeof(AudioSource)) as AudioSource;
-		if(Application.loadedLevel == 3){ // 3 = TitleScreen
+		if(Application.loadedLevel == (int)Levels.Title){
 			PlaySong(song[0]);
 		}
 	}

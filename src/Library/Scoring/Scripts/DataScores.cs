@@ -85,7 +85,7 @@ public class DataScores {
 		
 		foreach(string key in byType.Keys) {
 			int value = (int)(byType[key]);
-			if(filter == 0 || (filter == -1 && value < 0) || (filter == 1 && value >= 0)) output.Add(new ScoreDisplay(value,keeper.GetDescription(key),keeper.GetExtraText(key),keeper.defaultFormat));
+			if(filter == 0 || (filter == ScoreTypeGroup.Expense && value < 0) || (filter == ScoreTypeGroup.Income && value >= 0)) output.Add(new ScoreDisplay(value,keeper.GetDescription(key),keeper.GetExtraText(key),keeper.defaultFormat));
 		}
 		
 		return output;
@@ -98,7 +98,7 @@ public class DataScores {
 		if(byVariantHash != null) {
 			foreach(string key in byVariantHash.Keys) {
 				int value = (int)(byVariantHash[key]);
-				if(filter == 0 || (filter == -1 && value < 0) || (filter == 1 && value >= 0)) output.Add(new ScoreDisplay(value,keeper.GetDescription(type,key),keeper.GetExtraText(type,key),keeper.defaultFormat));
+				if(filter == 0 || (filter == ScoreTypeGroup.Expense && value < 0) || (filter == ScoreTypeGroup.Income && value >= 0)) output.Add(new ScoreDisplay(value,keeper.GetDescription(type,key),keeper.GetExtraText(type,key),keeper.defaultFormat));
 			}
 		}
 		
