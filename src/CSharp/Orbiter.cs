@@ -61,11 +61,11 @@ public class Orbiter : MonoBehaviour
 		{
 			return;
 		}
-		Quaternion quaternion = transformC.rotation;
+		Quaternion rotation = transformC.rotation;
 		transformC.RotateAround(target.position, axis, speed * Time.deltaTime);
 		if (preserveOrientation)
 		{
-			transformC.rotation = quaternion;
+			transformC.rotation = rotation;
 		}
 	}
 }

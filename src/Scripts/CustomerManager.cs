@@ -66,7 +66,7 @@ public class CustomerManager : MonoBehaviour
 		}
 		else {
 
-			float china = Game.instance.state.upgrades.GetPercentByIndex(4);
+			float advertising = Game.instance.state.upgrades.GetPercentByIndex(4);
 
 			if (activeCustomers.length == 0) {
 
@@ -75,7 +75,7 @@ public class CustomerManager : MonoBehaviour
 				else {
 
 					float need = Random.Range(-0.2f, 0.2f);
-					if (china < need)
+					if (advertising < need)
 						return;
 
 					SpawnCustomer();
@@ -83,7 +83,7 @@ public class CustomerManager : MonoBehaviour
 			}
 			else if (activeCustomers.length == 1) {
 			
-				if (china >= Random.Range(0f, 1f))
+				if (advertising >= Random.Range(0f, 1f))
 					SpawnCustomer();
 			}
 		}

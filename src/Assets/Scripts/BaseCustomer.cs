@@ -22,9 +22,9 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 	
 	public	System.Collections.IEnumerator	Start()
 	{
-		float talkUpgrade;
-		talkUpgrade = Game.instance.state.upgrades.GetPercentByIndex(4);
-		timeItemWait = timeItemWait + 10f * talkUpgrade;
+		float advertisingUpgrade;
+		advertisingUpgrade = Game.instance.state.upgrades.GetPercentByIndex(4);
+		timeItemWait = timeItemWait + 10f * advertisingUpgrade;
 		animation["walk"].speed = moveSpeed;
 		moveSpeed *= 0.88f;
 		animation["talking"].wrapMode = UnityEngine.WrapMode.Once;

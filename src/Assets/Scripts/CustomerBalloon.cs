@@ -33,10 +33,10 @@ public class CustomerBalloon : UnityEngine.MonoBehaviour
 		itemCopy.transform.parent = null;
 		itemCopy.rigidbody.isKinematic = true;
 		itemCopy.rigidbody.detectCollisions = false;
-		UnityEngine.Bounds itemSize;
-		itemSize = itemCopy.renderer.bounds;
+		UnityEngine.Bounds itemBounds;
+		itemBounds = itemCopy.renderer.bounds;
 		UnityEngine.Vector3 boundSize;
-		boundSize = itemSize.size;
+		boundSize = itemBounds.size;
 		float maxSize;
 		maxSize = UnityEngine.Mathf.Max(boundSize.x, UnityEngine.Mathf.Max(boundSize.y, boundSize.z));
 		itemCopy.transform.localScale = itemCopy.transform.localScale * (0.65f / maxSize);

@@ -29,8 +29,8 @@ public class SmoothLookAt : MonoBehaviour
 			}
 			else
 			{
-				Quaternion quaternion = Quaternion.LookRotation(target.position - transform.position);
-				transform.rotation = Quaternion.Slerp(transform.rotation, quaternion, Time.deltaTime * damping);
+				Quaternion rotation = Quaternion.LookRotation(target.position - transform.position);
+				transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * damping);
 			}
 		}
 	}

@@ -18,11 +18,11 @@ public class CameraStateBase : MonoBehaviour
 
 	public virtual void Start()
 	{
-		UnityEngine.Object[] objArray = UnityEngine.Object.FindObjectsOfType(typeof(CameraStateMachine));
-		int length = checked(objArray.Length);
+		UnityEngine.Object[] stateMachines = UnityEngine.Object.FindObjectsOfType(typeof(CameraStateMachine));
+		int length = checked(stateMachines.Length);
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
-			((CameraStateMachine)objArray[i]).RegisterState(stateName, this);
+			((CameraStateMachine)stateMachines[i]).RegisterState(stateName, this);
 		}
 		OnStart();
 	}
@@ -33,11 +33,11 @@ public class CameraStateBase : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
-		UnityEngine.Object[] objArray = UnityEngine.Object.FindObjectsOfType(typeof(CameraStateMachine));
-		int length = checked(objArray.Length);
+		UnityEngine.Object[] stateMachines = UnityEngine.Object.FindObjectsOfType(typeof(CameraStateMachine));
+		int length = checked(stateMachines.Length);
 		for (int i = 0; i < length; i = checked(i + 1))
 		{
-			((CameraStateMachine)objArray[i]).UnregisterState(stateName);
+			((CameraStateMachine)stateMachines[i]).UnregisterState(stateName);
 		}
 	}
 

@@ -135,16 +135,16 @@ public class DebugWatch : MonoBehaviour
 		var keys = Helpers.GetSortedHashtableKeys( data );
 		for( int i = 0, ii = keys.Length; i < ii; ++i )
 		{
-			var a = keys[i];
+			var categoryName = keys[i];
 			GUILayout.BeginVertical("box");
-			msg = String.Format( "{0}:\n", a );
-			var category = (Hashtable) data[a];
+			msg = String.Format( "{0}:\n", categoryName );
+			var category = (Hashtable) data[categoryName];
 			var keys2 = Helpers.GetSortedHashtableKeys( category );
 			for( int j = 0, jj = keys2.Length; j < jj; ++j )
 			{
-				var b = keys2[j];
-				var c = (string) category[b];
-				msg += String.Format( "{1}: {0}\n", c, b.PadLeft( 0 ) );
+				var key = keys2[j];
+				var value = (string) category[key];
+				msg += String.Format( "{1}: {0}\n", value, key.PadLeft( 0 ) );
 			}
 			GUILayout.Label( msg );
 			GUILayout.EndVertical();

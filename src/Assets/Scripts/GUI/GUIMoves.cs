@@ -37,11 +37,11 @@ public class GUIMoves : MonoBehaviour {
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
 		GUI.Label(rect, textureDarken, style);
 	
-		Rect proto = new Rect(rect.x + 5, rect.y + 5, (rect.width-10)*(1-(moves[i].cooldown/moves[i].cooldownTime)), 3);
+		Rect meterRect = new Rect(rect.x + 5, rect.y + 5, (rect.width-10)*(1-(moves[i].cooldown/moves[i].cooldownTime)), 3);
 	    
 		alpha = 0.7f;
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
-		GUI.DrawTexture(proto, textureMeter);
+		GUI.DrawTexture(meterRect, textureMeter);
 		
 		alpha = 1.0f;
 		GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);

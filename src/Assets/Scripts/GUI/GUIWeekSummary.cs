@@ -61,7 +61,7 @@ public class GUIWeekSummary : MonoBehaviour
 			leaderboardStatus = 1;
 
 			string[] responses = form.GetLines();
-			UnityScript.Lang.Array ua = new UnityScript.Lang.Array();
+			UnityScript.Lang.Array entries = new UnityScript.Lang.Array();
 			
 			for(int i = 0; i < responses.Length; i++)
 			{
@@ -79,10 +79,10 @@ public class GUIWeekSummary : MonoBehaviour
 				entry.name = pairs[2];
 				entry.money = pairs[3];
 				
-				ua.Add(entry);
+				entries.Add(entry);
 			}
 			
-			leaderboardEntries = (GUILeaderboardEntry[]) ua.ToBuiltin(typeof(GUILeaderboardEntry));
+			leaderboardEntries = (GUILeaderboardEntry[]) entries.ToBuiltin(typeof(GUILeaderboardEntry));
 		}
 		else
 		{
@@ -233,13 +233,13 @@ public class GUIWeekSummary : MonoBehaviour
 			{
 				for(int i = 0; i < leaderboardEntries.Length; i++)
 				{
-					bool ob = leaderboardID == leaderboardEntries[i].id;
-					string pre = ob ? "_me" : string.Empty;
+					bool isPlayer = leaderboardID == leaderboardEntries[i].id;
+					string suffix = isPlayer ? "_me" : string.Empty;
 					GUILayout.BeginHorizontal();
-						GUILayout.Label( leaderboardEntries[i].rank, "leaderboard_rank" + pre  );
-						GUILayout.Label( leaderboardEntries[i].money, "leaderboard_score" + pre  );
+						GUILayout.Label( leaderboardEntries[i].rank, "leaderboard_rank" + suffix  );
+						GUILayout.Label( leaderboardEntries[i].money, "leaderboard_score" + suffix  );
 						
-						GUILayout.Label( ob ? Evvivan.instance.profile.name : leaderboardEntries[i].name, "leaderboard_name" + pre  );
+						GUILayout.Label( isPlayer ? Evvivan.instance.profile.name : leaderboardEntries[i].name, "leaderboard_name" + suffix  );
 					GUILayout.EndHorizontal();
 				}
 			}

@@ -40,9 +40,9 @@ public class GameMusic : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.5f);
 		
-		var audio_ = minotaur.alive > 0.1f ? levelCompleteGood : levelCompleteBad;
+		var clip = minotaur.alive > 0.1f ? levelCompleteGood : levelCompleteBad;
 		
-		audio.PlayOneShot( audio_, volume );
+		audio.PlayOneShot( clip, volume );
 	}
 	
 	public IEnumerator FadeOut()

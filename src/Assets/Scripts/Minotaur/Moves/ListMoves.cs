@@ -21,21 +21,21 @@ public class ListMoves : MonoBehaviour {
 		}
 		
 		BaseMove origin = (BaseMove) GetComponent(move);
-		BaseMove getMove = (BaseMove) target.gameObject.AddComponent(move);
+		BaseMove newMove = (BaseMove) target.gameObject.AddComponent(move);
 		
-		getMove.moveName = origin.moveName;
-		getMove.moveDescription = origin.moveDescription;
-		getMove.cost = origin.cost;
-		getMove.icon = origin.icon;
+		newMove.moveName = origin.moveName;
+		newMove.moveDescription = origin.moveDescription;
+		newMove.cost = origin.cost;
+		newMove.icon = origin.icon;
 
-		getMove.key = origin.key;
-		getMove.animationName = origin.animationName;
-		getMove.cooldownTime = origin.cooldownTime;
-		getMove.scaleWithStrengthStat = origin.scaleWithStrengthStat;
-		getMove.duration = origin.duration;
+		newMove.key = origin.key;
+		newMove.animationName = origin.animationName;
+		newMove.cooldownTime = origin.cooldownTime;
+		newMove.scaleWithStrengthStat = origin.scaleWithStrengthStat;
+		newMove.duration = origin.duration;
 		
-		getMove.minotaur = target;
-		getMove.list = this;
+		newMove.minotaur = target;
+		newMove.list = this;
 		
 	}
 	
