@@ -97,7 +97,7 @@ public class BaseCustomer : UnityEngine.MonoBehaviour
 			msg.item.Destroy();
 			hearts = 1f;
 			purchaseOdds = 0.25f + Game.instance.state.upgrades.GetPercentByIndex(4) * 0.65f + (itemsPurchased * -0.1f);
-			if (UnityEngine.Random.Range(0, (float)1) < purchaseOdds) {
+			if (UnityEngine.Random.Range(0, 1f) < purchaseOdds) {
 				StartCoroutine_Auto(AskForItem());
 			}
 			else {
